@@ -11,7 +11,6 @@ using IBM.Data.DB2;
 using IBM.Data.DB2.DB2Enumerator;
 
 using System.Xml;
-using IBM.Data.Tools.Utilx;
 
 namespace IBM.Data.Tools.Config
 {

@@ -6,7 +6,6 @@ using System.Xml.Schema;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vutl ;
 namespace IBM.Data.Tools.Config
 {
     public class Db2ConnectionTools

@@ -412,7 +412,7 @@ namespace IBM.Data.Tools.Config
                     B_11 = B_7.Split('!');
                     if (B_11[0] == null || B_11[0].Length == 0)
                     {
-                        B_10 = ToolsInstallLocator.a() + @"\bin\" + B_7.Substring(1, B_7.Length - 1);
+                        B_10 = ToolsInstallLocator.GetInstallLocation() + @"\bin\" + B_7.Substring(1, B_7.Length - 1);
                     }
                     else if (B_11.Length == 2)
                     {
