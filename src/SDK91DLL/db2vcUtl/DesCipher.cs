@@ -121,10 +121,7 @@ namespace IBM.Data.Tools.Config
                 ICryptoTransform
                     encryptor = algorithm.CreateEncryptor (key, vector);
 
-                byte[]
-                    buffer = new byte[data.GetLength (0)];
                 encrypted = encryptor.TransformFinalBlock (data, 0, data.GetLength (0));
-                encryptor.TransformBlock (data, 0, data.GetLength (0), buffer, 0);
 
                 if (encrypted != null)
                 {
@@ -159,8 +156,7 @@ namespace IBM.Data.Tools.Config
             System.Security.Cryptography.ICryptoTransform
                 decryptor = algorithm.CreateDecryptor (key, vector);
 
-            decrypted = new byte[data.Length];
-            decryptor.TransformBlock (data, 0, data.Length, decrypted, 0);
+            decrypted = decryptor.TransformFinalBlock (data, 0, data.Length);
         }
 
         // Convert a string to bytes and encrypt them
