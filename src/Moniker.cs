@@ -294,9 +294,9 @@ namespace IBM.Data.Tools.Config
             IComparable v = (IComparable) y.GetType().GetMethod(this.methodName).Invoke(y, null);
 
             if (this.dir != null && this.dir.ToUpper().Equals("DSC"))
-                return u.CompareTo((object) v);
+                return v.CompareTo((object) u);
 
-            return v.CompareTo((object) u);
+            return u.CompareTo((object) v);
         }
     }
 

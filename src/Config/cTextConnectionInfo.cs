@@ -214,7 +214,7 @@ namespace IBM.Data.Tools.Config
 			{
 				get
 				{
-					return true;
+					return this.m_IsOnline;
 				}
 				set
 				{

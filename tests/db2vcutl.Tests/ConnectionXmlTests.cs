@@ -22,7 +22,9 @@ namespace IBM.Data.Tools.Config.Tests
             ConnectionSettings db = new ConnectionSettings("conn1", "SAMPLE", "IBM.Data.DB2", 30, true, "host:50000", "user", "pw", "OWNER", DbPlatformName.OS390, DbPlatformVersion.DB_VERSION_7, "database=SAMPLE", "PKG", "BLD");
             db.DefaultSchema = "SCHEMA1";
             XmlNode node = Write(doc, db);
-            Write(doc, new ConnectionSettings("conn2", "OTHER", "", "", "", true));
+            XmlNode online = Write(doc, new ConnectionSettings("conn2", "OTHER", "", "", "", true));
+            Assert.True(ConnectionXmlSerializer.ReadConnectionInfo(online).IsOnline);
+            Assert.True(ConnectionXmlSerializer.ParseConnectionInfo(online.OuterXml).IsOnline);
 
             foreach (ConnectionSettings read in new[] { ConnectionXmlSerializer.ReadConnectionInfo(node), ConnectionXmlSerializer.ParseConnectionInfo(node.OuterXml) })
             {
@@ -41,6 +43,7 @@ namespace IBM.Data.Tools.Config.Tests
                 Assert.Equal("PKG", read.ExtraSettingOne);
                 Assert.Equal("BLD", read.ExtraSettingTwo);
                 Assert.Equal("SCHEMA1", read.DefaultSchema);
+                Assert.False(read.IsOnline);
             }
             Assert.Equal(new object[] { "conn1", "conn2" }, ConnectionXmlSerializer.GetConnectionNames(doc.OuterXml).ToArray());
             Assert.Empty(ConnectionXmlSerializer.GetConnectionNames(""));

@@ -143,10 +143,9 @@ namespace IBM.Data.Tools.Config.Tests
             numbers.Sort(new ComparableComparer());
             Assert.Equal(new object[] { 1, 2, 3 }, numbers.ToArray());
             entries.Sort(new PropertyComparer("SortKey", "DSC"));
-            object[] dsc = entries.ToArray();
+            Assert.Equal("bac", ((MenuEntry)entries[0]).Caption + ((MenuEntry)entries[1]).Caption + ((MenuEntry)entries[2]).Caption);
             entries.Sort(new PropertyComparer("SortKey", null));
-            Array.Reverse(dsc);
-            Assert.Equal(dsc, entries.ToArray());
+            Assert.Equal("cab", ((MenuEntry)entries[0]).Caption + ((MenuEntry)entries[1]).Caption + ((MenuEntry)entries[2]).Caption);
 
             Assert.False(TextHelper.HasText(""));
             Assert.True(TextHelper.IsIdentifier("TABLE_1"));

@@ -40,6 +40,7 @@ namespace IBM.Data.Tools.Config.Tests
             string read;
             Assert.True(DesCipher.DecryptFromFile(file, out read));
             Assert.Equal(passwords, read);
+            Assert.True(DesCipher.EncryptToFile(file, passwords));
 
             Assert.True(ConnectionXmlSerializer.TryUpdatePasswords(read, ref doc));
             Assert.Equal("p1", c1.Attributes["DBPASSWORD"].Value);

@@ -48,9 +48,10 @@ namespace IBM.Data.Tools.Config.Tests
         [Fact]
         public void LoadsHostNamesAndNamedValues()
         {
-            const string servers = "<SERVERS><SERVER><HOSTNAME>h1</HOSTNAME></SERVER><SERVER><HOSTNAME>h2</HOSTNAME><NAME>n2</NAME></SERVER></SERVERS>";
-            Assert.Equal(new object[] { "h1", "h2" }, ServerCatalog.LoadHostNames(servers).ToArray());
-            Assert.Equal(new object[] { "n2" }, ServerCatalog.LoadNamedValues(servers, "NAME").ToArray());
+            const string servers = "<SERVERS><SERVER><HOSTNAME>h1</HOSTNAME><NAME>n1</NAME></SERVER><SERVER><NAME>n2</NAME></SERVER><SERVER><HOSTNAME>h3</HOSTNAME></SERVER></SERVERS>";
+            Assert.Equal(new object[] { "h1", "h3" }, ServerCatalog.LoadHostNames(servers).ToArray());
+            Assert.Equal(new object[] { "n1", "n2" }, ServerCatalog.LoadNamedValues(servers, "NAME").ToArray());
+            Assert.Equal(new object[] { "h1", "h3" }, ServerCatalog.LoadNamedValues(servers, "HOSTNAME").ToArray());
             Assert.Empty(ServerCatalog.LoadHostNames("<broken"));
         }
 

@@ -54,9 +54,9 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.Equal("2026-12-10", value);
             Assert.False(XmlSettingsHelper.TryGetRefreshTimeStamp("<TABLE/>", out value));
 
-            string text = "a  <b> \"c\" 'd'";
+            string text = "a  <b> & \"c\" 'd'";
             Assert.True(XmlSettingsHelper.EscapeXmlText(ref text));
-            Assert.Equal("a &nbsp;&lt;b&gt; &quot;c&quot; &apos;d&apos;", text);
+            Assert.Equal("a &#160;&lt;b&gt; &amp; &quot;c&quot; &apos;d&apos;", text);
             XmlSettingsHelper.GetQuoteForValue("say \"hi\"", out value);
             Assert.Equal("'", value);
             XmlSettingsHelper.GetQuoteForValue("plain", out value);

@@ -76,17 +76,19 @@ namespace IBM.Data.Tools.Config
             {
                 try
                 {
-                    FileStream
-                        fileStream = new FileStream (fileName, FileMode.Open, FileAccess.Read);
-                    ICryptoTransform
-                        decryptor = Provider.CreateDecryptor (Key, InitVector);
-                    CryptoStream
-                        cryptoStream = new CryptoStream (fileStream, decryptor, CryptoStreamMode.Read);
-                    StreamReader
-                        reader = new StreamReader (cryptoStream, new UnicodeEncoding ());
+                    using (FileStream
+                        fileStream = new FileStream (fileName, FileMode.Open, FileAccess.Read))
+                    {
+                        ICryptoTransform
+                            decryptor = Provider.CreateDecryptor (Key, InitVector);
+                        CryptoStream
+                            cryptoStream = new CryptoStream (fileStream, decryptor, CryptoStreamMode.Read);
+                        StreamReader
+                            reader = new StreamReader (cryptoStream, new UnicodeEncoding ());
 
-                    text = reader.ReadToEnd ();
-                    result = true;
+                        text = reader.ReadToEnd ();
+                        result = true;
+                    }
                 }
                 catch
                 {

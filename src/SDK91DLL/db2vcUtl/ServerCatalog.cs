@@ -241,6 +241,7 @@ namespace IBM.Data.Tools.Config
                             {
                                 node = (System.Xml.XmlNode) nodeEnumerator.Current;
                                 children = node.ChildNodes;
+                                value = null;
 
                                 childEnumerator = children.GetEnumerator ();
                                 try
@@ -339,6 +340,7 @@ namespace IBM.Data.Tools.Config
                             {
                                 node = (System.Xml.XmlNode) nodeEnumerator.Current;
                                 children = node.ChildNodes;
+                                value = null;
 
                                 childEnumerator = children.GetEnumerator ();
                                 try
@@ -347,7 +349,7 @@ namespace IBM.Data.Tools.Config
                                     {
                                         child = (System.Xml.XmlNode) childEnumerator.Current;
 
-                                        if (String.Compare (child.Name, CacheElem.NAME.ToString ()) == 0)
+                                        if (String.Compare (child.Name, name) == 0)
                                         {
                                             value = child.InnerText;
                                         }

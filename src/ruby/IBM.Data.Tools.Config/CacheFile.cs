@@ -326,6 +326,7 @@ namespace IBM.Data.Tools.Config{
 				cstring = node.Attributes[CacheElem.DBCONNSTRING.ToString()].Value;
 			
 			db = new ConnectionSettings(name, alias, type, timeout, prefetch, serv, user, pass, oOwner, platformname, platformVersion, cstring, pOwner, bOwner);
+			db.IsOnline = ParseBoolFlag(online);
 
 			 if(node.Attributes[CacheElem.DBDEFSCHEMA.ToString()] != null)
 				 db.DefaultSchema = node.Attributes[CacheElem.DBDEFSCHEMA.ToString()].Value;
@@ -441,6 +442,7 @@ namespace IBM.Data.Tools.Config{
 			while(false);
 
 			db = new ConnectionSettings(name, alias, type, timeout, prefetch, serv, user, pass, oOwner, name1, ver, cstring, pOwner, bOwner);
+			db.IsOnline = ParseBoolFlag(online);
 
 			do{
 			 if(docu.DocumentElement.Attributes[CacheElem.DBDEFSCHEMA.ToString()] != null)

@@ -374,7 +374,8 @@ namespace IBM.Data.Tools.Config {
 				if (!TextHelper.HasText(text))
 					goto exitMethod;
 				System.Text.StringBuilder A_sb = new System.Text.StringBuilder(text);
-				A_sb.Replace("  ", " &nbsp;");
+				A_sb.Replace("&", "&amp;");
+				A_sb.Replace("  ", " &#160;");
 				A_sb.Replace("<", "&lt;");
 				A_sb.Replace(">", "&gt;");
 				A_sb.Replace("\"", "&quot;");
