@@ -304,8 +304,6 @@ namespace IBM.Data.Tools.Config{
 			if(node.Attributes[CacheElem.DBCONNISONLINE.ToString()] != null)
 				online = node.Attributes[CacheElem.DBCONNISONLINE.ToString()].Value;
 
-			ParseBoolFlag(online);
-
 			if(node.Attributes[CacheElem.DBPLATFORMNAME.ToString()] != null)
 			{
 				os = node.Attributes[CacheElem.DBPLATFORMNAME.ToString()].Value;
@@ -404,8 +402,6 @@ namespace IBM.Data.Tools.Config{
 			do{
 			 if(docu.DocumentElement.Attributes[CacheElem.DBCONNISONLINE.ToString()] != null)
 				 online = docu.DocumentElement.Attributes[CacheElem.DBCONNISONLINE.ToString()].Value;
-
-			 ParseBoolFlag(online);
 			}
 			while(false);
 
