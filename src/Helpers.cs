@@ -16,8 +16,8 @@ namespace IBM.Data.Tools.Config
 
         public MonikerFormatException(string message) : base(message)
         {
-            tracer.a("MonikerFormatException.MonikerFormatException", (ToolRegistry.a) 8, traceLine, sourceFileName, 0);
-            tracer.a(0, 0);
+            tracer.Enter("MonikerFormatException.MonikerFormatException", (ToolRegistry.TraceKind) 8, traceLine, sourceFileName, 0);
+            tracer.Exit(0, 0);
         }
     }
 

@@ -56,7 +56,7 @@ namespace IBM.Data.Tools.Config
 		/// </summary>
 		public Moniker(RoutineType Type, string Name, string Schema, string SpecificName, string ConnectionString, string ProviderName, string SpecificSchema, string Version)
 		{
-			CtorTrace.a("Moniker.Moniker", ToolRegistry.a.Entry, level, fileName, 0);
+			CtorTrace.Enter("Moniker.Moniker", ToolRegistry.TraceKind.Entry, level, fileName, 0);
 
 			if (Type == null) throw new ArgumentNullException("Type");
 
@@ -70,7 +70,7 @@ namespace IBM.Data.Tools.Config
 			m_specificSchema = SpecificSchema;
 			m_version = Version;
 
-			CtorTrace.a(0, 0);
+			CtorTrace.Exit(0, 0);
 		}
 
 		private Moniker()
@@ -82,20 +82,20 @@ namespace IBM.Data.Tools.Config
 		/// </summary>
 		public Moniker(string monikerString)
 		{
-			FromStringTrace.a("Moniker.Moniker", ToolRegistry.a.Entry, level, fileName, 0);
+			FromStringTrace.Enter("Moniker.Moniker", ToolRegistry.TraceKind.Entry, level, fileName, 0);
 
 			if (monikerString == null) throw new ArgumentNullException("monikerString");
 
 			string[] fields = monikerString.Split(new char[] { s_separator });
 			if (fields.Length != (int)Fields.fieldCount)
 			{
-				FromStringTrace.a(0, "Wrong number of fields in moniker", 0);
+				FromStringTrace.Error(0, "Wrong number of fields in moniker", 0);
 				throw new MonikerFormatException("Wrong number of fields in moniker");
 			}
 			
 			if (fields[(int)Fields.protocol] != s_protocol)
 			{
-				FromStringTrace.a(0, string.Format("Unrecognized moniker protocol: {0}",
+				FromStringTrace.Error(0, string.Format("Unrecognized moniker protocol: {0}",
 					fields[(int)Fields.protocol]), 0);
 				throw new MonikerFormatException(string.Format("Unrecognized moniker protocol: {0}",
 					fields[(int)Fields.protocol]));
@@ -110,7 +110,7 @@ namespace IBM.Data.Tools.Config
 			m_connectionString = HttpUtility.UrlDecode(fields[(int)Fields.connectionString]);
 			m_providerName = HttpUtility.UrlDecode(fields[(int)Fields.providerName]);
 
-			FromStringTrace.a(0, 0);
+			FromStringTrace.Exit(0, 0);
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace IBM.Data.Tools.Config
 		/// </summary>
 		public override string ToString()
 		{
-			ToStringTrace.a("Moniker.ToString", ToolRegistry.a.Entry, level, fileName, 0);
+			ToStringTrace.Enter("Moniker.ToString", ToolRegistry.TraceKind.Entry, level, fileName, 0);
 
 			StringBuilder builder = new StringBuilder();
 			builder.Append(s_protocol).Append(s_separator);
@@ -132,7 +132,7 @@ namespace IBM.Data.Tools.Config
 			builder.Append(HttpUtility.UrlEncodeUnicode(RemovePassword(m_connectionString))).Append(s_separator);
 			builder.Append(HttpUtility.UrlEncodeUnicode(m_providerName));
 
-			ToStringTrace.a(0, 0);
+			ToStringTrace.Exit(0, 0);
 
 			return builder.ToString();
 		}
@@ -225,26 +225,26 @@ namespace IBM.Data.Tools.Config
 
 			internal RoutineType(string name)
 			{
-				CtorTrace.a("Moniker.RoutineType.RoutineType", ToolRegistry.a.Entry, level, fileName, 0);
+				CtorTrace.Enter("Moniker.RoutineType.RoutineType", ToolRegistry.TraceKind.Entry, level, fileName, 0);
 
 				m_name = name;
 				s_types.Add(name, this);
 
-				CtorTrace.a(0, 0);
+				CtorTrace.Exit(0, 0);
 			}
 
 			internal static RoutineType FromString(string TypeName)
 			{
-				FromStringTrace.a("Moniker.RoutineType.FromString", ToolRegistry.a.Entry, level, fileName, 0);
+				FromStringTrace.Enter("Moniker.RoutineType.FromString", ToolRegistry.TraceKind.Entry, level, fileName, 0);
 
 				RoutineType ret;
 				if (!s_types.TryGetValue(TypeName, out ret))
 				{
-					FromStringTrace.a(0, string.Format("Unrecognized routine type: {0}", TypeName), 0);
+					FromStringTrace.Error(0, string.Format("Unrecognized routine type: {0}", TypeName), 0);
 					throw new MonikerFormatException(string.Format("Unrecognized routine type: {0}", TypeName));
 				}
 
-				FromStringTrace.a(0, 0);
+				FromStringTrace.Exit(0, 0);
 
 				return ret;
 			}

@@ -24,13 +24,13 @@ namespace IBM.Data.Tools.Config
 		/// </summary>
 		public VariableMoniker(string variableMonikerString)
 		{
-			FromStringTrace.a("VariableMoniker.VariableMoniker", ToolRegistry.a.Entry, level, fileName, 0);
+			FromStringTrace.Enter("VariableMoniker.VariableMoniker", ToolRegistry.TraceKind.Entry, level, fileName, 0);
 
 			// Split moniker string into two parts separated by last instance of ':'
 			int separatorIndex = variableMonikerString.LastIndexOf(Moniker.s_separator);
 			if (-1 == separatorIndex)
 			{
-				FromStringTrace.a(0, "Wrong number of fields in moniker", 0);
+				FromStringTrace.Error(0, "Wrong number of fields in moniker", 0);
                 throw new MonikerFormatException("Wrong number of fields in moniker");
 			}
 			string monikerString = variableMonikerString.Substring(0, separatorIndex);
@@ -40,7 +40,7 @@ namespace IBM.Data.Tools.Config
 			m_moniker = new Moniker(monikerString);
 			m_variableName = HttpUtility.UrlDecode(variableNameString);
 
-			FromStringTrace.a(0, 0);
+			FromStringTrace.Exit(0, 0);
 		}
 
 		/// <summary>

@@ -154,7 +154,7 @@ namespace IBM.Data.Tools.Config {
 			target = new System.Xml.XmlDocument();
 			
 			// set the declaration
-			string A_XConEncoder = SettingsSource.b();
+			string A_XConEncoder = SettingsSource.GetEncodingName();
 			if (A_XConEncoder == null || A_XConEncoder.Length == 0)
 				A_XConEncoder = "ISO-8859-1";
 			A_xmldecl = target.CreateXmlDeclaration("1.0", A_XConEncoder, "");

@@ -76,20 +76,20 @@ namespace IBM.Data.Tools.Config
         {
             get
             {
-                generalTrace.a( "Get - UserSettingsAsDom", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 30 );
-                generalTrace.a( 25, SettingsDocument.OuterXml );
+                generalTrace.Enter( "Get - UserSettingsAsDom", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 30 );
+                generalTrace.Data( 25, SettingsDocument.OuterXml );
 
-                generalTrace.a( 37, 0 );
+                generalTrace.Exit( 37, 0 );
                 return SettingsDocument;
             }
 
             set
             {
-                generalTrace.a( "Set - UserSettingsAsDom", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 20 );
+                generalTrace.Enter( "Set - UserSettingsAsDom", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 20 );
                 SettingsDocument = value;
-                generalTrace.a( 22, SettingsDocument.OuterXml );
+                generalTrace.Data( 22, SettingsDocument.OuterXml );
 
-                generalTrace.a( 27, 0 );
+                generalTrace.Exit( 27, 0 );
             }
         }
 
@@ -100,30 +100,30 @@ namespace IBM.Data.Tools.Config
         {
             get
             {
-                generalTrace.a( "Get - UserSettingsAsXml", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 10 );
+                generalTrace.Enter( "Get - UserSettingsAsXml", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 10 );
                 string str = null;
                 if(SettingsDocument != null)
                 {
                     str = SettingsDocument.OuterXml;
                 }
 
-                generalTrace.a( 12, str );
-                generalTrace.a( 15, 0 );
+                generalTrace.Data( 12, str );
+                generalTrace.Exit( 15, 0 );
                 return str;
             }
 
             set
             {
-                generalTrace.a( "Set - UserSettingsAsXml", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 20 );
+                generalTrace.Enter( "Set - UserSettingsAsXml", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 20 );
 
                 if((value != null) && (value.Length > 0))
                 {
                     SettingsDocument.XmlResolver = null;
                     SettingsDocument.LoadXml( value );
-                    generalTrace.a( 23, value );
+                    generalTrace.Data( 23, value );
                 }
 
-                generalTrace.a( 25, 0 );
+                generalTrace.Exit( 25, 0 );
             }
         }
 
@@ -132,7 +132,7 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         public static bool GetPlatformName(string A_0, out DbPlatformName A_1)
         {
-            platformNameTrace.a( "getPlatformName", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 200 );
+            platformNameTrace.Enter( "getPlatformName", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 200 );
             bool flag = false;
             A_1 = DbPlatformName.NONE;
 
@@ -185,14 +185,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            platformNameTrace.c( 205, A_1.ToString() );
-            platformNameTrace.a( 210, 0 );
+            platformNameTrace.Info( 205, A_1.ToString() );
+            platformNameTrace.Exit( 210, 0 );
             return flag;
         }
 
         public static bool GetStatementSeparator(out string A_0)
         {
-            generalTrace.a( "getStatementSeparator", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 40 );
+            generalTrace.Enter( "getStatementSeparator", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 40 );
             bool flag = false;
             A_0 = null;
             try
@@ -219,14 +219,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.c( 45, A_0 );
-            generalTrace.a( 47, 0 );
+            generalTrace.Info( 45, A_0 );
+            generalTrace.Exit( 47, 0 );
             return flag;
         }
 
         public static bool GetSaveUserInfo(out bool A_0)
         {
-            booleanSettingTrace.a( "getSaveUserInfo", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            booleanSettingTrace.Enter( "getSaveUserInfo", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = false;
             try
@@ -254,14 +254,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            booleanSettingTrace.c( 102, A_0.ToString() );
-            booleanSettingTrace.a( 104, 0 );
+            booleanSettingTrace.Info( 102, A_0.ToString() );
+            booleanSettingTrace.Exit( 104, 0 );
             return flag;
         }
 
         public static bool GetCommitRollback(out bool A_0)
         {
-            booleanSettingTrace.a( "getCommitRollback", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            booleanSettingTrace.Enter( "getCommitRollback", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = false;
             try
@@ -289,14 +289,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            booleanSettingTrace.c( 102, A_0.ToString() );
-            booleanSettingTrace.a( 104, 0 );
+            booleanSettingTrace.Info( 102, A_0.ToString() );
+            booleanSettingTrace.Exit( 104, 0 );
             return flag;
         }
 
         public static bool GetPreloadSetting(out bool A_0)
         {
-            booleanSettingTrace.a( "getPreloadSetting", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            booleanSettingTrace.Enter( "getPreloadSetting", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = false;
             try
@@ -324,14 +324,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            booleanSettingTrace.c( 102, A_0.ToString() );
-            booleanSettingTrace.a( 104, 0 );
+            booleanSettingTrace.Info( 102, A_0.ToString() );
+            booleanSettingTrace.Exit( 104, 0 );
             return flag;
         }
 
         public static bool GetTimeout(out int A_0)
         {
-            timeoutTrace.a( "getTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            timeoutTrace.Enter( "getTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = 30;
             try
@@ -359,14 +359,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            timeoutTrace.c( 102, A_0.ToString() );
-            timeoutTrace.a( 104, 0 );
+            timeoutTrace.Info( 102, A_0.ToString() );
+            timeoutTrace.Exit( 104, 0 );
             return flag;
         }
 
         public static bool GetConnectTimeout(out int A_0)
         {
-            connectTimeoutTrace.a( "getConnectTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            connectTimeoutTrace.Enter( "getConnectTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = 30;
             if((ConnectTimeoutSetting != null) && (ConnectTimeoutSetting.Length > 0))
@@ -402,14 +402,14 @@ namespace IBM.Data.Tools.Config
                 }
             }
 
-            connectTimeoutTrace.c( 102, A_0.ToString() );
-            connectTimeoutTrace.a( 104, 0 );
+            connectTimeoutTrace.Info( 102, A_0.ToString() );
+            connectTimeoutTrace.Exit( 104, 0 );
             return flag;
         }
 
         public static bool GetZosBuildUtility(out string A_0)
         {
-            generalTrace.a( "get390BuildUtility", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            generalTrace.Enter( "get390BuildUtility", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = null;
             try
@@ -436,14 +436,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.c( 105, A_0 );
-            generalTrace.a( 107, 0 );
+            generalTrace.Info( 105, A_0 );
+            generalTrace.Exit( 107, 0 );
             return flag;
         }
 
         public static bool GetZosWlmEnv(out string A_0)
         {
-            generalTrace.a( "get390WLMEnv", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 110 );
+            generalTrace.Enter( "get390WLMEnv", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 110 );
             bool flag = false;
             A_0 = null;
             try
@@ -470,14 +470,14 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.c( 115, A_0 );
-            generalTrace.a( 117, 0 );
+            generalTrace.Info( 115, A_0 );
+            generalTrace.Exit( 117, 0 );
             return flag;
         }
 
         public static bool GetUserPrimaryKeyOption(out bool A_0)
         {
-            generalTrace.a( "getUserPrimaryKeyOption", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 60 );
+            generalTrace.Enter( "getUserPrimaryKeyOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 60 );
             bool flag = false;
             A_0 = false;
             try
@@ -509,8 +509,8 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.c( 65, A_0.ToString() );
-            generalTrace.a( 67, 0 );
+            generalTrace.Info( 65, A_0.ToString() );
+            generalTrace.Exit( 67, 0 );
             return flag;
         }
 
@@ -1048,106 +1048,106 @@ namespace IBM.Data.Tools.Config
 
         public static bool GetDebugLogEnabled(out bool A_0)
         {
-            debugLogTrace.a( "userSettingsUtil.getDebugLogXML", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            debugLogTrace.Enter( "userSettingsUtil.getDebugLogXML", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/EnableLogging";
             bool res = getBoolOption( xpath, out A_0 );
 
-            debugLogTrace.a( 0, res ? 1 : 0 );
+            debugLogTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool GetDebugMaxVariableLength(out int A_0)
         {
-            maxVariableLengthTrace.a( "userSettingsUtil.getDebugMaxVariableLength", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            maxVariableLengthTrace.Enter( "userSettingsUtil.getDebugMaxVariableLength", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/MaxVariableLength";
             bool res = getIntOption<int>( xpath, out A_0 );
 
-            maxVariableLengthTrace.a( 0, res ? 1 : 0 );
+            maxVariableLengthTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool SetDebugMaxVariableLength(string A_0)
         {
-            maxVariableLengthTrace.a( "userSettingsUtil.getDebugMaxVariableLength", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            maxVariableLengthTrace.Enter( "userSettingsUtil.getDebugMaxVariableLength", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/MaxVariableLength";
             bool res = setStringOption( xpath, A_0 );
 
-            maxVariableLengthTrace.a( 0, res ? 1 : 0 );
+            maxVariableLengthTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool GetDebugTraceLevel(out ushort A_0)
         {
-            IBM.Data.Tools.db2vutlx.b trace = new IBM.Data.Tools.db2vutlx.b( "userSettingsUtil.getDebugTraceLevel", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            IBM.Data.Tools.db2vutlx.Tracer trace = new IBM.Data.Tools.db2vutlx.Tracer( "userSettingsUtil.getDebugTraceLevel", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/TraceLevel";
             bool res = getIntOption<ushort>( xpath, out A_0 );
 
-            trace.a( 0, res ? 1 : 0 );
+            trace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool SetDebugTraceLevel(string A_0)
         {
-            IBM.Data.Tools.db2vutlx.b trace = new IBM.Data.Tools.db2vutlx.b( "userSettingsUtil.setDebugTraceLevel", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            IBM.Data.Tools.db2vutlx.Tracer trace = new IBM.Data.Tools.db2vutlx.Tracer( "userSettingsUtil.setDebugTraceLevel", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/TraceLevel";
             bool res = setStringOption( xpath, A_0 );
 
-            trace.a( 0, res ? 1 : 0 );
+            trace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool SetDebugSessionTimeout(string A_0)
         {
-            sessionTimeoutTrace.a( "userSettingsUtil.getDebugSessionTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            sessionTimeoutTrace.Enter( "userSettingsUtil.getDebugSessionTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/SessionTimeout";
             bool res = setStringOption( xpath, A_0 );
 
-            sessionTimeoutTrace.a( 0, res ? 1 : 0 );
+            sessionTimeoutTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool GetDebugSessionTimeout(out int A_0)
         {
-            sessionTimeoutTrace.a( "userSettingsUtil.getDebugSessionTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            sessionTimeoutTrace.Enter( "userSettingsUtil.getDebugSessionTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/SessionTimeout";
             bool res = getIntOption<int>( xpath, out A_0 );
 
-            sessionTimeoutTrace.a( 0, res ? 1 : 0 );
+            sessionTimeoutTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool GetDebugDaemonHost(out string A_0)
         {
-            daemonHostTrace.a( "userSettingsUtil.getDebugDaemonHost", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            daemonHostTrace.Enter( "userSettingsUtil.getDebugDaemonHost", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/DaemonHost";
             bool res = getStringOption( xpath, out A_0 );
 
-            daemonHostTrace.a( 0, res ? 1 : 0 );
+            daemonHostTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool SetDebugDaemonHost(string A_0)
         {
-            daemonHostTrace.a( "userSettingsUtil.getDebugDaemonHost", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            daemonHostTrace.Enter( "userSettingsUtil.getDebugDaemonHost", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/DaemonHost";
             bool res = setStringOption( xpath, A_0 );
 
-            daemonHostTrace.a( 0, res ? 1 : 0 );
+            daemonHostTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
         public static bool GetDebugDaemonPort(out ushort A_0)
         {
-            daemonPortTrace.a( "userSettingsUtil.getDebugDaemonPort", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            daemonPortTrace.Enter( "userSettingsUtil.getDebugDaemonPort", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             A_0 = 0;
             string str = UserOptionsPath + "/Debugger/DaemonPort";
@@ -1165,24 +1165,24 @@ namespace IBM.Data.Tools.Config
                 }
                 catch(OverflowException ex)
                 {
-                    daemonPortTrace.a( 0, ex.Message, 0 );
-                    daemonPortTrace.c( 0, String.Format( "Value {0} for option {1} could not be converted to a UInt16", daemonPortInt, str ) );
+                    daemonPortTrace.Error( 0, ex.Message, 0 );
+                    daemonPortTrace.Info( 0, String.Format( "Value {0} for option {1} could not be converted to a UInt16", daemonPortInt, str ) );
                     flag = false;
                 }
             }
 
-            daemonPortTrace.a( 0, flag ? 1 : 0 );
+            daemonPortTrace.Exit( 0, flag ? 1 : 0 );
             return flag;
         }
 
         public static bool SetDebugDaemonPort(string A_0)
         {
-            daemonPortTrace.a( "userSettingsUtil.getDebugDaemonPort", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            daemonPortTrace.Enter( "userSettingsUtil.getDebugDaemonPort", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/DaemonPort";
             bool res = setStringOption( xpath, A_0 );
 
-            daemonPortTrace.a( 0, res ? 1 : 0 );
+            daemonPortTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
@@ -1250,7 +1250,7 @@ namespace IBM.Data.Tools.Config
 
         public static bool GetTableTypeFilter(out string A_0)
         {
-            generalTrace.a( "getTableTypeFilter", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 1, "userSettingsUtil.cs", 100 );
+            generalTrace.Enter( "getTableTypeFilter", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
             A_0 = null;
             try
@@ -1277,8 +1277,8 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.c( 105, A_0 );
-            generalTrace.a( 107, 0 );
+            generalTrace.Info( 105, A_0 );
+            generalTrace.Exit( 107, 0 );
             return flag;
         }
 
@@ -1287,7 +1287,7 @@ namespace IBM.Data.Tools.Config
             string strval;
             bool flag;
 
-            intOptionTrace.a( "userSettingsUtil.getIntOption<T>", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            intOptionTrace.Enter( "userSettingsUtil.getIntOption<T>", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
             A_1 = default( T );
             flag = getStringOption( A_0, out strval );
 
@@ -1312,11 +1312,11 @@ namespace IBM.Data.Tools.Config
 
                 if(!flag)
                 {
-                    intOptionTrace.c( 0, String.Format( "Value {0} for option {1} could not be converted to a long", strval, A_0 ) );
+                    intOptionTrace.Info( 0, String.Format( "Value {0} for option {1} could not be converted to a long", strval, A_0 ) );
                 }
             }
 
-            intOptionTrace.a( 0, flag ? 1 : 0 );
+            intOptionTrace.Exit( 0, flag ? 1 : 0 );
             return flag;
         }
 
@@ -1325,7 +1325,7 @@ namespace IBM.Data.Tools.Config
             string strval;
             bool flag;
 
-            boolOptionTrace.a( "userSettingsUtil.getBoolOption", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            boolOptionTrace.Enter( "userSettingsUtil.getBoolOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             A_1 = false;
             flag = getStringOption( A_0, out strval );
@@ -1335,11 +1335,11 @@ namespace IBM.Data.Tools.Config
                 flag = Boolean.TryParse( strval, out A_1 );
                 if(!flag)
                 {
-                    boolOptionTrace.c( 0, String.Format( "Value {0} for setting {1} could not be converted to boolean", strval, A_0 ) );
+                    boolOptionTrace.Info( 0, String.Format( "Value {0} for setting {1} could not be converted to boolean", strval, A_0 ) );
                 }
             }
 
-            boolOptionTrace.a( 0, flag ? 1 : 0 );
+            boolOptionTrace.Exit( 0, flag ? 1 : 0 );
             return flag;
         }
 
@@ -1348,7 +1348,7 @@ namespace IBM.Data.Tools.Config
             bool nodeWasfound = false;
             A_1 = null;
 
-            stringOptionTrace.a( "userSettingsUtil.getStringOption", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            stringOptionTrace.Enter( "userSettingsUtil.getStringOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             XmlNode settingNode = SettingsDocument.SelectSingleNode( A_0 );
 
@@ -1362,7 +1362,7 @@ namespace IBM.Data.Tools.Config
                 }
             }
 
-            stringOptionTrace.a( 0, nodeWasfound ? 1 : 0 );
+            stringOptionTrace.Exit( 0, nodeWasfound ? 1 : 0 );
             return nodeWasfound;
         }
 
@@ -1370,7 +1370,7 @@ namespace IBM.Data.Tools.Config
         {
             bool nodeWasfound = false;
 
-            stringOptionTrace.a( "userSettingsUtil.setStringOption", IBM.Data.Tools.db2vutlx.ToolRegistry.a.FUNCTION, 4, "userSettingsUtil.cs", 0 );
+            stringOptionTrace.Enter( "userSettingsUtil.setStringOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             XmlNode settingNode = SettingsDocument.SelectSingleNode( A_0 );
 
@@ -1384,7 +1384,7 @@ namespace IBM.Data.Tools.Config
                 }
             }
 
-            stringOptionTrace.a( 0, nodeWasfound ? 1 : 0 );
+            stringOptionTrace.Exit( 0, nodeWasfound ? 1 : 0 );
             return nodeWasfound;
         }
 

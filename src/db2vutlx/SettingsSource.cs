@@ -7,14 +7,14 @@ namespace IBM.Data.Tools.db2vutlx
     /// </summary>
     public class SettingsSource
     {
-        public static string b()
+        public static string GetEncodingName()
         {
             return Encoding.Default.WebName;
         }
 
         public static string GetDeclaration()
         {
-            return "<?xml version=\"1.0\" encoding=\"" + b() + "\"?>";
+            return "<?xml version=\"1.0\" encoding=\"" + GetEncodingName() + "\"?>";
         }
     }
 }

@@ -5,45 +5,45 @@ namespace IBM.Data.Tools.db2vutlx
     /// <summary>
     /// Traces a function: its entry, data, errors and exit, each as a record of System.Diagnostics.Trace.
     /// </summary>
-    public class b
+    public class Tracer
     {
         private string function;
 
-        public b()
+        public Tracer()
         {
         }
 
-        public b(string function, ToolRegistry.a kind, int level, string file, int line)
+        public Tracer(string function, ToolRegistry.TraceKind kind, int level, string file, int line)
         {
-            a(function, kind, level, file, line);
+            Enter(function, kind, level, file, line);
         }
 
         // entry
-        public void a(string function, ToolRegistry.a kind, int level, string file, int line)
+        public void Enter(string function, ToolRegistry.TraceKind kind, int level, string file, int line)
         {
             this.function = function;
             write(line, kind + " " + file + " level " + level);
         }
 
         // exit
-        public void a(int line, int rc)
+        public void Exit(int line, int rc)
         {
             write(line, "exit rc=" + rc);
         }
 
         // error
-        public void a(int line, string message, int rc)
+        public void Error(int line, string message, int rc)
         {
             write(line, "error " + message + " rc=" + rc);
         }
 
         // data
-        public void a(int line, string data)
+        public void Data(int line, string data)
         {
             write(line, data);
         }
 
-        public void c(int line, string data)
+        public void Info(int line, string data)
         {
             write(line, data);
         }
@@ -57,9 +57,9 @@ namespace IBM.Data.Tools.db2vutlx
     /// <summary>
     /// The tracer of the tools.
     /// </summary>
-    public class ToolRegistry : b
+    public class ToolRegistry : Tracer
     {
-        public new enum a
+        public enum TraceKind
         {
             Entry,
             FUNCTION,
@@ -69,7 +69,7 @@ namespace IBM.Data.Tools.db2vutlx
     /// <summary>
     /// The tracer of the debugger's settings, by component and severity.
     /// </summary>
-    public class Trace : b
+    public class Trace : Tracer
     {
         public const int trcXml = 1;
         public const int severityInfo = 0;
@@ -79,28 +79,28 @@ namespace IBM.Data.Tools.db2vutlx
         {
         }
 
-        public Trace(string function, int component, int severity, string file, int line) : base(function, ToolRegistry.a.Entry, severity, file, line)
+        public Trace(string function, int component, int severity, string file, int line) : base(function, ToolRegistry.TraceKind.Entry, severity, file, line)
         {
         }
 
         public void trcFunction(int line, string data)
         {
-            a(line, data);
+            Data(line, data);
         }
 
         public void trcStringData(int line, string data)
         {
-            a(line, data);
+            Data(line, data);
         }
 
         public void severityLogError(int line, string text)
         {
-            a(line, text, severityError);
+            Error(line, text, severityError);
         }
 
         public void trcFunctionExit(int line, int rc)
         {
-            a(line, rc);
+            Exit(line, rc);
         }
     }
 }
