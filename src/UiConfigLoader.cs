@@ -21,173 +21,173 @@ namespace IBM.Data.Tools.Config
         private static ToolRegistry thirdToolRegistry = new ToolRegistry();
 
         //! load a node of xml tree
-        public bool ReadMenuItems(XmlNodeList A_0, out ArrayList A_1)
+        public bool ReadMenuItems(XmlNodeList menuNodes, out ArrayList menuItems)
         {
-            bool B_0 = false;
-            A_1 = new ArrayList();
+            bool result = false;
+            menuItems = new ArrayList();
 
-            if (A_0 == null)
+            if (menuNodes == null)
             {
-                return B_0;
+                return result;
             }
 
             try
             {
-                foreach (XmlNode B_1 in A_0)
+                foreach (XmlNode menuNode in menuNodes)
                 {
-                    CommandEntry B_2 = null;
-                    CommandEntry B_3 = null;
-                    XmlNodeList B_4 = B_1.SelectNodes(UserUIElem.menu.ToString());
-                    ReadMenuItem(B_1, out B_3);
-                    if (B_3 == null)
+                    CommandEntry subItem = null;
+                    CommandEntry item = null;
+                    XmlNodeList subMenuNodes = menuNode.SelectNodes(UserUIElem.menu.ToString());
+                    ReadMenuItem(menuNode, out item);
+                    if (item == null)
                     {
                         continue;
                     }
-                    B_3.SubMenu = new ArrayList();
-                    foreach (XmlNode B_5 in B_4)
+                    item.SubMenu = new ArrayList();
+                    foreach (XmlNode subMenuNode in subMenuNodes)
                     {
-                        ReadMenuItem(B_5, out B_2);
-                        B_2.SubMenu = null;
-                        B_3.SubMenu.Add(B_2);
+                        ReadMenuItem(subMenuNode, out subItem);
+                        subItem.SubMenu = null;
+                        item.SubMenu.Add(subItem);
                     }
-                    if (B_3.SubMenu != null && B_3.SubMenu.Count > 0)
+                    if (item.SubMenu != null && item.SubMenu.Count > 0)
                     {
-                        B_3.SubMenu.Sort(new ReverseComparer(new SortKeyComparer()));
+                        item.SubMenu.Sort(new ReverseComparer(new SortKeyComparer()));
                     }
-                    A_1.Add(B_3);
+                    menuItems.Add(item);
                 }
-                if (A_1 != null && A_1.Count > 0)
+                if (menuItems != null && menuItems.Count > 0)
                 {
-                    A_1.Sort(new ReverseComparer(new SortKeyComparer()));
+                    menuItems.Sort(new ReverseComparer(new SortKeyComparer()));
                 }
-                B_0 = true;
+                result = true;
             }
-            catch (Exception B_x)
+            catch (Exception)
             {
-                B_0 = false;
+                result = false;
 
             }
-            return B_0;
+            return result;
         }
 
         //! load weight, name, handler for node of the tree
-        public bool ReadMenuItem(XmlNode A_0, out CommandEntry A_1)
+        public bool ReadMenuItem(XmlNode node, out CommandEntry item)
         {
-            bool B_0 = false;
-            A_1 = null;
-            string B_1 = null;
-            string B_2 = null;
-            int B_3 = 0;
+            bool result = false;
+            item = null;
+            string id = null;
+            string weight = null;
+            int order = 0;
 
             try
             {
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.weight.ToString(), out B_2))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.weight.ToString(), out weight))
                 {
-                    B_3 = Convert.ToInt32(B_2);
+                    order = Convert.ToInt32(weight);
                 }
                 else
                 {
-                    B_3 = 0;
+                    order = 0;
                 }
 
-                if (!XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.ID.ToString(), out B_1))
+                if (!XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.ID.ToString(), out id))
                 {
-                    return B_0;
+                    return result;
                 }
 
-                if (string.Compare(B_1, UserUIElem.seperator.ToString()) == 0)
+                if (string.Compare(id, UserUIElem.seperator.ToString()) == 0)
                 {
-                    A_1 = new CommandEntry(A_0, B_1, B_3, null, null);
-                    return B_0;
+                    item = new CommandEntry(node, id, order, null, null);
+                    return result;
                 }
 
-                string B_4 = null;
-                string B_5 = null;
-                MethodInfo B_6 = null;
-                MethodInfo B_7 = null;
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.action.ToString(), out B_4))
+                string action = null;
+                string enableMenu = null;
+                MethodInfo actionMethod = null;
+                MethodInfo enableMethod = null;
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.action.ToString(), out action))
                 {
-                    ReflectionHelper.TryResolveMethod(B_4, out B_6);
+                    ReflectionHelper.TryResolveMethod(action, out actionMethod);
                 }
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.enableMenu.ToString(), out B_5))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.enableMenu.ToString(), out enableMenu))
                 {
-                    ReflectionHelper.TryResolveMethod(B_5, out B_7);
+                    ReflectionHelper.TryResolveMethod(enableMenu, out enableMethod);
                 }
-                A_1 = new CommandEntry(A_0, B_1, B_3, B_6, B_7);
-                B_0 = true;
+                item = new CommandEntry(node, id, order, actionMethod, enableMethod);
+                result = true;
             }
             catch
             {
-                B_0 = false;
+                result = false;
             }
-            return B_0;
+            return result;
         }
 
         //! visit every leaf node of the tree
-        public void WalkNodes(XmlNode A_0)
+        public void WalkNodes(XmlNode node)
         {
-            if (A_0 == null)
+            if (node == null)
             {
-                CheckNode(A_0);
+                CheckNode(node);
                 return;
             }
-            if (A_0.ChildNodes == null)
+            if (node.ChildNodes == null)
             {
-                CheckNode(A_0);
+                CheckNode(node);
                 return;
             }
-            if (A_0.ChildNodes.Count == 0)
+            if (node.ChildNodes.Count == 0)
             {
-                CheckNode(A_0);
+                CheckNode(node);
                 return;
             }
 
-            foreach (XmlNode B_0 in A_0)
+            foreach (XmlNode child in node)
             {
-                this.WalkNodes(B_0);
+                this.WalkNodes(child);
             }
 
             return;
         }
 
-        public static FolderEntry FindFolder(string A_0)
+        public static FolderEntry FindFolder(string caption)
         {
-            if (TextHelper.HasText(A_0))
+            if (TextHelper.HasText(caption))
             {
-                FolderEntry B_0 = null;
-                FolderEntry B_1 = null;
-                FolderEntry B_2 = null;
-                foreach (FolderEntry B_3 in FolderList)
+                FolderEntry found = null;
+                FolderEntry subFolder = null;
+                FolderEntry innerFolder = null;
+                foreach (FolderEntry folder in FolderList)
                 {
-                    if (TextHelper.HasText(B_3.Caption) && string.Compare(B_3.Caption, A_0) == 0)
+                    if (TextHelper.HasText(folder.Caption) && string.Compare(folder.Caption, caption) == 0)
                     {
-                        B_0 = B_3;
+                        found = folder;
                         break;
                     }
                     else
                     {
-                        B_1 = B_3.SubFolder;
-                        if (B_1 == null)
+                        subFolder = folder.SubFolder;
+                        if (subFolder == null)
                         {
                             continue;
                         }
-                        if (TextHelper.HasText(B_1.Caption) && string.Compare(B_1.Caption, A_0) == 0)
+                        if (TextHelper.HasText(subFolder.Caption) && string.Compare(subFolder.Caption, caption) == 0)
                         {
-                            B_0 = B_1;
+                            found = subFolder;
                             break;
                         }
                         else
                         {
-                            B_2 = B_1.SubFolder;
-                            if (B_2 == null)
+                            innerFolder = subFolder.SubFolder;
+                            if (innerFolder == null)
                             {
                                 continue;
                             }
-                            if (TextHelper.HasText(B_2.Caption))
+                            if (TextHelper.HasText(innerFolder.Caption))
                             {
-                                if (string.Compare(B_2.Caption, A_0) == 0)
+                                if (string.Compare(innerFolder.Caption, caption) == 0)
                                 {
-                                    B_0 = B_2;
+                                    found = innerFolder;
                                     break;
                                 }
                             }
@@ -195,13 +195,13 @@ namespace IBM.Data.Tools.Config
 
                     }
                 }
-                return B_0;
+                return found;
             }
             return null;
         }
 
         //! implementation of load method
-        public bool LoadFolders(XmlDocument A_0)
+        public bool LoadFolders(XmlDocument document)
         {
             bool B_0 = false;
 
@@ -210,7 +210,7 @@ namespace IBM.Data.Tools.Config
                 //get User UI information 
                 string B_1 = "/" + UserUIElem.UserUI.ToString() + "/" +
                              UserUIElem.DataConnections.ToString() + "/Folder";
-                XmlNodeList B_2 = A_0.SelectNodes(B_1);
+                XmlNodeList B_2 = document.SelectNodes(B_1);
                 foreach (XmlNode B_3 in B_2)
                 {
                     FolderEntry B_4 = null;
@@ -220,14 +220,14 @@ namespace IBM.Data.Tools.Config
                 B_1 = "/" + UserUIElem.UserUI.ToString() + "/" +
                       UserUIElem.DataConnections.ToString() + "/" + UserUIElem.Folder.ToString() + "/" +
                       UserUIElem.Folder.ToString();
-                B_2 = A_0.SelectNodes(B_1);
+                B_2 = document.SelectNodes(B_1);
                 foreach (XmlNode B_3 in B_2)
                 {
                     FolderEntry B_4 = null;
                     ReadFolder(B_3, out B_4);
                     FolderList.Add(B_4);
                 }
-                B_2 = A_0.SelectNodes(ConnectionXPath);
+                B_2 = document.SelectNodes(ConnectionXPath);
                 foreach (XmlNode B_5 in B_2)
                 {
                     XmlNodeList B_7 = B_5.SelectNodes(UserUIElem.Folder.ToString());
@@ -255,7 +255,7 @@ namespace IBM.Data.Tools.Config
                 }
                 B_0 = true;
             }
-            catch (Exception B_x)
+            catch (Exception)
             {
                 B_0 = false;
 
@@ -264,113 +264,113 @@ namespace IBM.Data.Tools.Config
         }
 
         //! load handler, data, attribute for a node of the data connection three
-        public bool ReadFolder(XmlNode A_0, out FolderEntry A_1)
+        public bool ReadFolder(XmlNode node, out FolderEntry folder)
         {
-            bool B_0 = false;
-            A_1 = null;
-            string B_1 = null;
-            string B_2 = null;
-            string B_3 = null;
-            string B_4 = null;
-            string B_5 = null;
-            string B_6 = null;
-            string B_7 = null;
-            MethodInfo B_8 = null;
-            MethodInfo B_9 = null;
-            MethodInfo B_11 = null;
-            MethodInfo B_12 = null;
-            ArrayList B_13 = new ArrayList();
-            Type B_14 = null;
-            int B_15 = 0;
+            bool result = false;
+            folder = null;
+            string id = null;
+            string weight = null;
+            string loadMethodName = null;
+            string labelEditName = null;
+            string typeName = null;
+            string dragDropName = null;
+            string nodeClickName = null;
+            MethodInfo loadMethod = null;
+            MethodInfo labelEditHandler = null;
+            MethodInfo dragDropHandler = null;
+            MethodInfo nodeClickHandler = null;
+            ArrayList menuItems = new ArrayList();
+            Type targetType = null;
+            int order = 0;
 
             try
             {
-                if (A_0 == null)
+                if (node == null)
                 {
-                    return B_0;
+                    return result;
                 }
 
-                XmlNodeList B_10 = A_0.SelectNodes(UserUIElem.menu.ToString());
-                if (B_10 != null && B_10.Count > 0)
+                XmlNodeList menuNodes = node.SelectNodes(UserUIElem.menu.ToString());
+                if (menuNodes != null && menuNodes.Count > 0)
                 {
-                    ReadMenuItems(B_10, out B_13);
+                    ReadMenuItems(menuNodes, out menuItems);
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.loadMethod.ToString(), out B_3))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.loadMethod.ToString(), out loadMethodName))
                 {
-                    ReflectionHelper.TryResolveMethod(B_3, out B_8);
+                    ReflectionHelper.TryResolveMethod(loadMethodName, out loadMethod);
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.treeNodeObject.ToString(), out B_5))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.treeNodeObject.ToString(), out typeName))
                 {
-                    ReflectionHelper.TryResolveType(B_5, out B_14);
+                    ReflectionHelper.TryResolveType(typeName, out targetType);
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.weight.ToString(), out B_2))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.weight.ToString(), out weight))
                 {
-                    B_15 = Convert.ToInt32(B_2);
+                    order = Convert.ToInt32(weight);
                 }
                 else
                 {
-                    B_15 = 0;
+                    order = 0;
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.dragDropHandler.ToString(), out B_6))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.dragDropHandler.ToString(), out dragDropName))
                 {
-                    ReflectionHelper.TryResolveMethod(B_6, out B_11);
+                    ReflectionHelper.TryResolveMethod(dragDropName, out dragDropHandler);
                 }
                 else
                 {
-                    B_11 = null;
+                    dragDropHandler = null;
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.labelEditHandler.ToString(), out B_4))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.labelEditHandler.ToString(), out labelEditName))
                 {
-                    ReflectionHelper.TryResolveMethod(B_4, out B_9);
+                    ReflectionHelper.TryResolveMethod(labelEditName, out labelEditHandler);
                 }
                 else
                 {
-                    B_9 = null;
+                    labelEditHandler = null;
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.nodeClickHandler.ToString(), out B_7))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.nodeClickHandler.ToString(), out nodeClickName))
                 {
-                    ReflectionHelper.TryResolveMethod(B_7, out B_12);
+                    ReflectionHelper.TryResolveMethod(nodeClickName, out nodeClickHandler);
                 }
                 else
                 {
-                    B_7 = null;
-                    B_12 = null;
+                    nodeClickName = null;
+                    nodeClickHandler = null;
                 }
 
-                if (XmlSettingsHelper.TryGetAttributeValue(A_0, UserUIElem.ID.ToString(), out B_1))
+                if (XmlSettingsHelper.TryGetAttributeValue(node, UserUIElem.ID.ToString(), out id))
                 {
-                    A_1 = new FolderEntry(A_0, B_1, B_15, B_13, B_14, B_8, B_11, B_9, B_12);
+                    folder = new FolderEntry(node, id, order, menuItems, targetType, loadMethod, dragDropHandler, labelEditHandler, nodeClickHandler);
                 }
-                B_0 = true;
+                result = true;
             }
             catch
             {
-                B_0 = false;
+                result = false;
             }
 
-            return B_0;
+            return result;
         }
 
-        public bool CheckNode(XmlNode A_0)
+        public bool CheckNode(XmlNode node)
         {
-            bool B_0 = false;
-            return B_0;
+            bool result = false;
+            return result;
         }
 
         /// <!--summary>
         /// Load all plug-in DLLs
         /// </--summary> 
-        public bool LoadAssemblies(XmlDocument A_0)
+        public bool LoadAssemblies(XmlDocument document)
         {
             bool B_0 = false;
 
-            if (A_0 == null)
+            if (document == null)
             {
                 return B_0;
             }
@@ -380,7 +380,7 @@ namespace IBM.Data.Tools.Config
                 //get User UI information 
                 string B_2 = "/" + UserUIElem.UserUI.ToString() + "/" + UserUIElem.DataConnections.ToString() + "/" +
                              UserUIElem.assemblyName.ToString();
-                XmlNodeList B_3 = A_0.SelectNodes(B_2);
+                XmlNodeList B_3 = document.SelectNodes(B_2);
                 Assembly B_4 = null;
                 foreach (XmlNode B_5 in B_3)
                 {
@@ -458,27 +458,27 @@ namespace IBM.Data.Tools.Config
         }
 
         //! interface to Load plug in DLL
-        public bool RegisterAssemblies(XmlDocument A_0)
+        public bool RegisterAssemblies(XmlDocument document)
         {
-            bool B_0 = false;
-            Assembly B_1 = null;
-            if (A_0 == null)
+            bool result = false;
+            Assembly callingAssembly = null;
+            if (document == null)
             {
-                return B_0;
+                return result;
             }
-            B_1 = Assembly.GetCallingAssembly();
-            if (B_1 == null)
+            callingAssembly = Assembly.GetCallingAssembly();
+            if (callingAssembly == null)
             {
-                return B_0;
+                return result;
             }
-            AssemblyEntry B_2 = new AssemblyEntry(B_1, null, null);
-            AssemblyRegistry.Add(UserUIElem.current.ToString(), B_2);
-            if (!LoadAssemblies(A_0))
+            AssemblyEntry entry = new AssemblyEntry(callingAssembly, null, null);
+            AssemblyRegistry.Add(UserUIElem.current.ToString(), entry);
+            if (!LoadAssemblies(document))
             {
-                return B_0;
+                return result;
             }
-            B_0 = LoadFolders(A_0);
-            return B_0;
+            result = LoadFolders(document);
+            return result;
         }
     }
 }
