@@ -130,13 +130,13 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetPlatformName(string A_0, out DbPlatformName A_1)
+        public static bool GetPlatformName(string serverType, out DbPlatformName platformName)
         {
             platformNameTrace.Enter( "getPlatformName", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 200 );
             bool flag = false;
-            A_1 = DbPlatformName.NONE;
+            platformName = DbPlatformName.NONE;
 
-            if((A_0 == null) || (A_0.Length == 0))
+            if((serverType == null) || (serverType.Length == 0))
             {
                 return flag;
             }
@@ -163,15 +163,15 @@ namespace IBM.Data.Tools.Config
                             continue;
                         }
 
-                        if(string.Compare( toCompare, A_0, true ) == 0)
+                        if(string.Compare( toCompare, serverType, true ) == 0)
                         {
                             toCompare = node2.Name;
                             if((toCompare != null) && (toCompare.Length > 0))
                             {
-                                A_1 = ConnectionXmlSerializer.ParsePlatformName( toCompare );
+                                platformName = ConnectionXmlSerializer.ParsePlatformName( toCompare );
                             }
 
-                            if(A_1 != DbPlatformName.NONE)
+                            if(platformName != DbPlatformName.NONE)
                             {
                                 flag = true;
                                 break;
@@ -185,16 +185,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            platformNameTrace.Info( 205, A_1.ToString() );
+            platformNameTrace.Info( 205, platformName.ToString() );
             platformNameTrace.Exit( 210, 0 );
             return flag;
         }
 
-        public static bool GetStatementSeparator(out string A_0)
+        public static bool GetStatementSeparator(out string separator)
         {
             generalTrace.Enter( "getStatementSeparator", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 40 );
             bool flag = false;
-            A_0 = null;
+            separator = null;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.Editor.ToString() + "/" + UserSettings.StatementSeparator.ToString();
@@ -207,8 +207,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_0 != null) && (A_0.Length > 0))
+                    separator = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((separator != null) && (separator.Length > 0))
                     {
                         flag = true;
                     }
@@ -219,16 +219,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.Info( 45, A_0 );
+            generalTrace.Info( 45, separator );
             generalTrace.Exit( 47, 0 );
             return flag;
         }
 
-        public static bool GetSaveUserInfo(out bool A_0)
+        public static bool GetSaveUserInfo(out bool saveUserInfo)
         {
             booleanSettingTrace.Enter( "getSaveUserInfo", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = false;
+            saveUserInfo = false;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + UserSettings.SaveUserInfo.ToString();
@@ -244,7 +244,7 @@ namespace IBM.Data.Tools.Config
                     SaveUserInfoSetting = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if((SaveUserInfoSetting != null) && (SaveUserInfoSetting.Length > 0))
                     {
-                        A_0 = Convert.ToBoolean( SaveUserInfoSetting );
+                        saveUserInfo = Convert.ToBoolean( SaveUserInfoSetting );
                         flag = true;
                     }
                 }
@@ -254,16 +254,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            booleanSettingTrace.Info( 102, A_0.ToString() );
+            booleanSettingTrace.Info( 102, saveUserInfo.ToString() );
             booleanSettingTrace.Exit( 104, 0 );
             return flag;
         }
 
-        public static bool GetCommitRollback(out bool A_0)
+        public static bool GetCommitRollback(out bool commit)
         {
             booleanSettingTrace.Enter( "getCommitRollback", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = false;
+            commit = false;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + UserSettings.CommitAfterRoutineRun.ToString();
@@ -279,7 +279,7 @@ namespace IBM.Data.Tools.Config
                     string str2 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if((str2 != null) && (str2.Length > 0))
                     {
-                        A_0 = Convert.ToBoolean( str2 );
+                        commit = Convert.ToBoolean( str2 );
                         flag = true;
                     }
                 }
@@ -289,16 +289,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            booleanSettingTrace.Info( 102, A_0.ToString() );
+            booleanSettingTrace.Info( 102, commit.ToString() );
             booleanSettingTrace.Exit( 104, 0 );
             return flag;
         }
 
-        public static bool GetPreloadSetting(out bool A_0)
+        public static bool GetPreloadSetting(out bool preload)
         {
             booleanSettingTrace.Enter( "getPreloadSetting", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = false;
+            preload = false;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + UserSettings.PrefetchCache.ToString();
@@ -314,7 +314,7 @@ namespace IBM.Data.Tools.Config
                     PrefetchCacheSetting = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if((PrefetchCacheSetting != null) && (PrefetchCacheSetting.Length > 0))
                     {
-                        A_0 = Convert.ToBoolean( PrefetchCacheSetting );
+                        preload = Convert.ToBoolean( PrefetchCacheSetting );
                         flag = true;
                     }
                 }
@@ -324,16 +324,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            booleanSettingTrace.Info( 102, A_0.ToString() );
+            booleanSettingTrace.Info( 102, preload.ToString() );
             booleanSettingTrace.Exit( 104, 0 );
             return flag;
         }
 
-        public static bool GetTimeout(out int A_0)
+        public static bool GetTimeout(out int timeout)
         {
             timeoutTrace.Enter( "getTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = 30;
+            timeout = 30;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + UserSettings.Timeout.ToString();
@@ -349,7 +349,7 @@ namespace IBM.Data.Tools.Config
                     TimeoutSetting = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if((TimeoutSetting != null) && (TimeoutSetting.Length > 0))
                     {
-                        A_0 = Convert.ToInt32( TimeoutSetting );
+                        timeout = Convert.ToInt32( TimeoutSetting );
                         flag = true;
                     }
                 }
@@ -359,20 +359,20 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            timeoutTrace.Info( 102, A_0.ToString() );
+            timeoutTrace.Info( 102, timeout.ToString() );
             timeoutTrace.Exit( 104, 0 );
             return flag;
         }
 
-        public static bool GetConnectTimeout(out int A_0)
+        public static bool GetConnectTimeout(out int timeout)
         {
             connectTimeoutTrace.Enter( "getConnectTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = 30;
+            timeout = 30;
             if((ConnectTimeoutSetting != null) && (ConnectTimeoutSetting.Length > 0))
             {
                 flag = true;
-                A_0 = Convert.ToInt32( ConnectTimeoutSetting );
+                timeout = Convert.ToInt32( ConnectTimeoutSetting );
             }
             else
             {
@@ -391,7 +391,7 @@ namespace IBM.Data.Tools.Config
                         ConnectTimeoutSetting = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                         if((ConnectTimeoutSetting != null) && (ConnectTimeoutSetting.Length > 0))
                         {
-                            A_0 = Convert.ToInt32( ConnectTimeoutSetting );
+                            timeout = Convert.ToInt32( ConnectTimeoutSetting );
                             flag = true;
                         }
                     }
@@ -402,16 +402,16 @@ namespace IBM.Data.Tools.Config
                 }
             }
 
-            connectTimeoutTrace.Info( 102, A_0.ToString() );
+            connectTimeoutTrace.Info( 102, timeout.ToString() );
             connectTimeoutTrace.Exit( 104, 0 );
             return flag;
         }
 
-        public static bool GetZosBuildUtility(out string A_0)
+        public static bool GetZosBuildUtility(out string buildUtility)
         {
             generalTrace.Enter( "get390BuildUtility", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = null;
+            buildUtility = null;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString() + "/" + UserSettings.BuildUtility.ToString();
@@ -424,8 +424,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_0 != null) && (A_0.Length > 0))
+                    buildUtility = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((buildUtility != null) && (buildUtility.Length > 0))
                     {
                         flag = true;
                     }
@@ -436,16 +436,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.Info( 105, A_0 );
+            generalTrace.Info( 105, buildUtility );
             generalTrace.Exit( 107, 0 );
             return flag;
         }
 
-        public static bool GetZosWlmEnv(out string A_0)
+        public static bool GetZosWlmEnv(out string wlmEnv)
         {
             generalTrace.Enter( "get390WLMEnv", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 110 );
             bool flag = false;
-            A_0 = null;
+            wlmEnv = null;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString() + "/" + UserSettings.WLMEnv.ToString();
@@ -458,8 +458,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_0 != null) && (A_0.Length > 0))
+                    wlmEnv = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((wlmEnv != null) && (wlmEnv.Length > 0))
                     {
                         flag = true;
                     }
@@ -470,16 +470,16 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.Info( 115, A_0 );
+            generalTrace.Info( 115, wlmEnv );
             generalTrace.Exit( 117, 0 );
             return flag;
         }
 
-        public static bool GetUserPrimaryKeyOption(out bool A_0)
+        public static bool GetUserPrimaryKeyOption(out bool usePrimaryKeys)
         {
             generalTrace.Enter( "getUserPrimaryKeyOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 60 );
             bool flag = false;
-            A_0 = false;
+            usePrimaryKeys = false;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.CodeGen.ToString() + "/" + UserSettings.UsePrimaryKeys.ToString();
@@ -497,7 +497,7 @@ namespace IBM.Data.Tools.Config
                     {
                         if(str2.Trim().ToUpper().Equals( "TRUE" ))
                         {
-                            A_0 = true;
+                            usePrimaryKeys = true;
                         }
 
                         flag = true;
@@ -509,7 +509,7 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.Info( 65, A_0.ToString() );
+            generalTrace.Info( 65, usePrimaryKeys.ToString() );
             generalTrace.Exit( 67, 0 );
             return flag;
         }
@@ -546,10 +546,10 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetFontSize(out float A_0)
+        public static bool GetFontSize(out float size)
         {
             bool flag = false;
-            A_0 = 9f;
+            size = 9f;
             string str = null;
             try
             {
@@ -566,8 +566,8 @@ namespace IBM.Data.Tools.Config
                     str = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if((str != null) && (str.Length > 0))
                     {
-                        flag = Single.TryParse( str, NumberStyles.Float, CultureInfo.CurrentCulture, out A_0 ) ||
-                            Single.TryParse( str, NumberStyles.Float, CultureInfo.InvariantCulture, out A_0 );
+                        flag = Single.TryParse( str, NumberStyles.Float, CultureInfo.CurrentCulture, out size ) ||
+                            Single.TryParse( str, NumberStyles.Float, CultureInfo.InvariantCulture, out size );
                     }
                 }
             }
@@ -582,10 +582,10 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetFontName(out string A_0)
+        public static bool GetFontName(out string name)
         {
             bool flag = false;
-            A_0 = null;
+            name = null;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.Environment.ToString() + "/" + UserSettings.FontName.ToString();
@@ -598,8 +598,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_0 != null) && (A_0.Length > 0))
+                    name = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((name != null) && (name.Length > 0))
                     {
                         flag = true;
                     }
@@ -613,10 +613,10 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool GetMaxRows(out int A_0)
+        public static bool GetMaxRows(out int maxRows)
         {
             bool flag = false;
-            A_0 = 100;
+            maxRows = 100;
             string str = null;
             try
             {
@@ -633,7 +633,7 @@ namespace IBM.Data.Tools.Config
                     str = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if(str.Length > 0)
                     {
-                        A_0 = Convert.ToInt32( str );
+                        maxRows = Convert.ToInt32( str );
                         flag = true;
                     }
                 }
@@ -646,10 +646,10 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool GetMaxRowsToRetrieve(out int A_0)
+        public static bool GetMaxRowsToRetrieve(out int maxRows)
         {
             bool flag = false;
-            A_0 = -1;
+            maxRows = -1;
             string str = null;
             try
             {
@@ -666,7 +666,7 @@ namespace IBM.Data.Tools.Config
                     str = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     if(str.Length > 0)
                     {
-                        A_0 = Convert.ToInt32( str );
+                        maxRows = Convert.ToInt32( str );
                         flag = true;
                     }
                 }
@@ -682,7 +682,7 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        private static void ApplyUserFont(Control A_0)
+        private static void ApplyUserFont(Control control)
         {
             string requestedfont = null;
             float requestedsize = 0f;
@@ -691,8 +691,8 @@ namespace IBM.Data.Tools.Config
                 if(!(!GetFontName( out requestedfont )) &&
                     !(!GetFontSize( out requestedsize )))
                 {
-                    System.Drawing.Font fnt = new System.Drawing.Font( requestedfont, requestedsize, A_0.Font.Style );
-                    A_0.Font = fnt;
+                    System.Drawing.Font fnt = new System.Drawing.Font( requestedfont, requestedsize, control.Font.Style );
+                    control.Font = fnt;
                 }
             }
             catch(Exception)
@@ -703,13 +703,13 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static void ApplyFontToChildren(Control A_0)
+        public static void ApplyFontToChildren(Control control)
         {
-            if(A_0 != null)
+            if(control != null)
             {
-                if((A_0.Controls != null) && (A_0.Controls.Count > 0))
+                if((control.Controls != null) && (control.Controls.Count > 0))
                 {
-                    foreach(Control ctr in A_0.Controls)
+                    foreach(Control ctr in control.Controls)
                     {
                         ApplyFontToChildren( ctr );
                         ApplyUserFont( ctr );
@@ -721,27 +721,27 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool ApplyFontRecursively(Control A_0)
+        public static bool ApplyFontRecursively(Control control)
         {
-            return ApplyFontToControl( A_0, true );
+            return ApplyFontToControl( control, true );
         }
 
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool ApplyFontToControl(Control A_0, bool A_1)
+        public static bool ApplyFontToControl(Control control, bool includeControl)
         {
             bool flag = false;
-            if(A_0 != null)
+            if(control != null)
             {
                 try
                 {
                     if(LoadDisplayFont() && (DisplayFont != null))
                     {
-                        ApplyFontToChildren( A_0 );
-                        if(A_1)
+                        ApplyFontToChildren( control );
+                        if(includeControl)
                         {
-                            ApplyUserFont( A_0 );
+                            ApplyUserFont( control );
                         }
 
                         flag = true;
@@ -759,18 +759,18 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool ApplyFontToForm(Form A_0)
+        public static bool ApplyFontToForm(Form form)
         {
-            return ApplyFontToControl( A_0, false );
+            return ApplyFontToControl( form, false );
         }
 
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetCollectionId(out string A_0)
+        public static bool GetCollectionId(out string collectionId)
         {
             bool flag = false;
-            A_0 = null;
+            collectionId = null;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString() + "/CollectionID";
@@ -783,8 +783,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_0 != null) && (A_0.Length > 0))
+                    collectionId = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((collectionId != null) && (collectionId.Length > 0))
                     {
                         flag = true;
                     }
@@ -798,10 +798,10 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool GetDefaultOwner(out string A_0)
+        public static bool GetDefaultOwner(out string owner)
         {
             bool flag = false;
-            A_0 = "";
+            owner = "";
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + "DefaultOwner";
@@ -814,7 +814,7 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    owner = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     flag = true;
                 }
             }
@@ -826,10 +826,10 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool GetDefaultCurrentSchema(out string A_0)
+        public static bool GetDefaultCurrentSchema(out string schema)
         {
             bool flag = false;
-            A_0 = "";
+            schema = "";
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + "DefaultCurrentSchema";
@@ -842,7 +842,7 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    schema = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     flag = true;
                 }
             }
@@ -857,11 +857,11 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetDefaultScript(DbPlatformName A_0, ObjectType A_1, out string A_2)
+        public static bool GetDefaultScript(DbPlatformName platform, ObjectType objectType, out string script)
         {
             bool flag = false;
-            A_2 = null;
-            if(A_0 == DbPlatformName.NONE)
+            script = null;
+            if(platform == DbPlatformName.NONE)
             {
                 return flag;
             }
@@ -869,24 +869,24 @@ namespace IBM.Data.Tools.Config
             try
             {
                 string xpath = null;
-                if(A_0 == DbPlatformName.LUW)
+                if(platform == DbPlatformName.LUW)
                 {
                     xpath = UserOptionsPath + "/SettingsLUW";
                 }
-                else if(A_0 == DbPlatformName.OS390)
+                else if(platform == DbPlatformName.OS390)
                 {
                     xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString();
                 }
-                else if(A_0 == DbPlatformName.AS400)
+                else if(platform == DbPlatformName.AS400)
                 {
                     xpath = UserOptionsPath + "/SettingsAS400";
                 }
-                else if(A_0 == DbPlatformName.UW)
+                else if(platform == DbPlatformName.UW)
                 {
                     xpath = UserOptionsPath + "/SettingsLUW";
                 }
 
-                ObjectType type = A_1;
+                ObjectType type = objectType;
                 switch(type)
                 {
                     case ObjectType.SP:
@@ -907,8 +907,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_2 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_2 != null) && (A_2.Length > 0))
+                    script = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((script != null) && (script.Length > 0))
                     {
                         flag = true;
                     }
@@ -925,16 +925,16 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetPlatformSetting(DbPlatformName A_0, string A_1, out string A_2)
+        public static bool GetPlatformSetting(DbPlatformName platform, string settingName, out string value)
         {
             bool flag = false;
-            A_2 = null;
-            if(A_0 == DbPlatformName.NONE)
+            value = null;
+            if(platform == DbPlatformName.NONE)
             {
                 return flag;
             }
 
-            if(!TextHelper.HasText( A_1 ))
+            if(!TextHelper.HasText( settingName ))
             {
                 return flag;
             }
@@ -942,24 +942,24 @@ namespace IBM.Data.Tools.Config
             try
             {
                 string xpath = null;
-                if(A_0 == DbPlatformName.LUW)
+                if(platform == DbPlatformName.LUW)
                 {
                     xpath = UserOptionsPath + "/SettingsLUW";
                 }
-                else if(A_0 == DbPlatformName.OS390)
+                else if(platform == DbPlatformName.OS390)
                 {
                     xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString();
                 }
-                else if(A_0 == DbPlatformName.AS400)
+                else if(platform == DbPlatformName.AS400)
                 {
                     xpath = UserOptionsPath + "/SettingsAS400";
                 }
-                else if(A_0 == DbPlatformName.UW)
+                else if(platform == DbPlatformName.UW)
                 {
                     xpath = UserOptionsPath + "/SettingsLUW";
                 }
 
-                xpath = xpath + "/" + A_1;
+                xpath = xpath + "/" + settingName;
                 XmlNode node = SettingsDocument.SelectSingleNode( xpath );
                 string text = "";
                 if(node != null)
@@ -969,8 +969,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_2 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_2 != null) && (A_2.Length > 0))
+                    value = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((value != null) && (value.Length > 0))
                     {
                         flag = true;
                     }
@@ -984,172 +984,172 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool GetDefaultExternalSecurity(out string A_0)
+        public static bool GetDefaultExternalSecurity(out string externalSecurity)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultExternalSecurity", out A_0 );
+            externalSecurity = null;
+            return GetZosSettingOption( "DefaultExternalSecurity", out externalSecurity );
         }
 
-        public static bool GetDefaultStayResident(out bool A_0)
+        public static bool GetDefaultStayResident(out bool stayResident)
         {
             bool returnval = false;
             string str = null;
-            A_0 = false;
+            stayResident = false;
             returnval = GetZosSettingOption( "DefaultStayResident", out str );
             if(returnval)
             {
-                A_0 = Convert.ToBoolean( str );
+                stayResident = Convert.ToBoolean( str );
             }
 
             return returnval;
         }
 
-        public static bool GetDefaultRuntimeOptions(out string A_0)
+        public static bool GetDefaultRuntimeOptions(out string runtimeOptions)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultRuntimeOptions", out A_0 );
+            runtimeOptions = null;
+            return GetZosSettingOption( "DefaultRuntimeOptions", out runtimeOptions );
         }
 
-        public static bool GetDefaultBuildOwner(out string A_0)
+        public static bool GetDefaultBuildOwner(out string buildOwner)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultBuildOwner", out A_0 );
+            buildOwner = null;
+            return GetZosSettingOption( "DefaultBuildOwner", out buildOwner );
         }
 
-        public static bool GetDefaultPrecompileOptions(out string A_0)
+        public static bool GetDefaultPrecompileOptions(out string precompileOptions)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultPrecompileOptions", out A_0 );
+            precompileOptions = null;
+            return GetZosSettingOption( "DefaultPrecompileOptions", out precompileOptions );
         }
 
-        public static bool GetDefaultCompileOptions(out string A_0)
+        public static bool GetDefaultCompileOptions(out string compileOptions)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultCompileOptions", out A_0 );
+            compileOptions = null;
+            return GetZosSettingOption( "DefaultCompileOptions", out compileOptions );
         }
 
-        public static bool GetDefaultPrelinkOptions(out string A_0)
+        public static bool GetDefaultPrelinkOptions(out string prelinkOptions)
         {
-            A_0 = "";
-            return GetZosSettingOption( "DefaultPrelinkOptions", out A_0 );
+            prelinkOptions = "";
+            return GetZosSettingOption( "DefaultPrelinkOptions", out prelinkOptions );
         }
 
-        public static bool GetDefaultLinkOptions(out string A_0)
+        public static bool GetDefaultLinkOptions(out string linkOptions)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultLinkOptions", out A_0 );
+            linkOptions = null;
+            return GetZosSettingOption( "DefaultLinkOptions", out linkOptions );
         }
 
-        public static bool GetDefaultBindOptions(out string A_0)
+        public static bool GetDefaultBindOptions(out string bindOptions)
         {
-            A_0 = null;
-            return GetZosSettingOption( "DefaultBindOptions", out A_0 );
+            bindOptions = null;
+            return GetZosSettingOption( "DefaultBindOptions", out bindOptions );
         }
 
-        public static bool GetDebugLogEnabled(out bool A_0)
+        public static bool GetDebugLogEnabled(out bool enabled)
         {
             debugLogTrace.Enter( "userSettingsUtil.getDebugLogXML", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/EnableLogging";
-            bool res = getBoolOption( xpath, out A_0 );
+            bool res = getBoolOption( xpath, out enabled );
 
             debugLogTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool GetDebugMaxVariableLength(out int A_0)
+        public static bool GetDebugMaxVariableLength(out int length)
         {
             maxVariableLengthTrace.Enter( "userSettingsUtil.getDebugMaxVariableLength", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/MaxVariableLength";
-            bool res = getIntOption<int>( xpath, out A_0 );
+            bool res = getIntOption<int>( xpath, out length );
 
             maxVariableLengthTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool SetDebugMaxVariableLength(string A_0)
+        public static bool SetDebugMaxVariableLength(string length)
         {
             maxVariableLengthTrace.Enter( "userSettingsUtil.getDebugMaxVariableLength", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/MaxVariableLength";
-            bool res = setStringOption( xpath, A_0 );
+            bool res = setStringOption( xpath, length );
 
             maxVariableLengthTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool GetDebugTraceLevel(out ushort A_0)
+        public static bool GetDebugTraceLevel(out ushort level)
         {
             IBM.Data.Tools.db2vutlx.Tracer trace = new IBM.Data.Tools.db2vutlx.Tracer( "userSettingsUtil.getDebugTraceLevel", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/TraceLevel";
-            bool res = getIntOption<ushort>( xpath, out A_0 );
+            bool res = getIntOption<ushort>( xpath, out level );
 
             trace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool SetDebugTraceLevel(string A_0)
+        public static bool SetDebugTraceLevel(string level)
         {
             IBM.Data.Tools.db2vutlx.Tracer trace = new IBM.Data.Tools.db2vutlx.Tracer( "userSettingsUtil.setDebugTraceLevel", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/TraceLevel";
-            bool res = setStringOption( xpath, A_0 );
+            bool res = setStringOption( xpath, level );
 
             trace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool SetDebugSessionTimeout(string A_0)
+        public static bool SetDebugSessionTimeout(string timeout)
         {
             sessionTimeoutTrace.Enter( "userSettingsUtil.getDebugSessionTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/SessionTimeout";
-            bool res = setStringOption( xpath, A_0 );
+            bool res = setStringOption( xpath, timeout );
 
             sessionTimeoutTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool GetDebugSessionTimeout(out int A_0)
+        public static bool GetDebugSessionTimeout(out int timeout)
         {
             sessionTimeoutTrace.Enter( "userSettingsUtil.getDebugSessionTimeout", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/SessionTimeout";
-            bool res = getIntOption<int>( xpath, out A_0 );
+            bool res = getIntOption<int>( xpath, out timeout );
 
             sessionTimeoutTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool GetDebugDaemonHost(out string A_0)
+        public static bool GetDebugDaemonHost(out string host)
         {
             daemonHostTrace.Enter( "userSettingsUtil.getDebugDaemonHost", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/DaemonHost";
-            bool res = getStringOption( xpath, out A_0 );
+            bool res = getStringOption( xpath, out host );
 
             daemonHostTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool SetDebugDaemonHost(string A_0)
+        public static bool SetDebugDaemonHost(string host)
         {
             daemonHostTrace.Enter( "userSettingsUtil.getDebugDaemonHost", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/DaemonHost";
-            bool res = setStringOption( xpath, A_0 );
+            bool res = setStringOption( xpath, host );
 
             daemonHostTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool GetDebugDaemonPort(out ushort A_0)
+        public static bool GetDebugDaemonPort(out ushort port)
         {
             daemonPortTrace.Enter( "userSettingsUtil.getDebugDaemonPort", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
-            A_0 = 0;
+            port = 0;
             string str = UserOptionsPath + "/Debugger/DaemonPort";
             bool flag = false;
 
@@ -1160,7 +1160,7 @@ namespace IBM.Data.Tools.Config
             {
                 try
                 {
-                    A_0 = Convert.ToUInt16( daemonPortInt );
+                    port = Convert.ToUInt16( daemonPortInt );
                     flag = true;
                 }
                 catch(OverflowException ex)
@@ -1175,58 +1175,58 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool SetDebugDaemonPort(string A_0)
+        public static bool SetDebugDaemonPort(string port)
         {
             daemonPortTrace.Enter( "userSettingsUtil.getDebugDaemonPort", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
             string xpath = UserOptionsPath + "/Debugger/DaemonPort";
-            bool res = setStringOption( xpath, A_0 );
+            bool res = setStringOption( xpath, port );
 
             daemonPortTrace.Exit( 0, res ? 1 : 0 );
             return res;
         }
 
-        public static bool GetSessionManagerConnection(out string A_0)
+        public static bool GetSessionManagerConnection(out string connection)
         {
             string xpath = UserOptionsPath + "/Debugger/SessionManagerConnection";
-            bool res = getStringOption( xpath, out A_0 );
+            bool res = getStringOption( xpath, out connection );
             return res;
         }
 
-        public static bool SetSessionManagerConnection(string A_0)
+        public static bool SetSessionManagerConnection(string connection)
         {
             string xpath = UserOptionsPath + "/Debugger/SessionManagerConnection";
-            bool res = setStringOption( xpath, A_0 );
+            bool res = setStringOption( xpath, connection );
             return res;
         }
 
-        public static bool GetSessionManagerPort(out ushort A_0)
+        public static bool GetSessionManagerPort(out ushort port)
         {
             string xpath = UserOptionsPath + "/Debugger/SessionManagerPort";
-            bool res = getIntOption<ushort>( xpath, out A_0 );
+            bool res = getIntOption<ushort>( xpath, out port );
             return res;
         }
 
-        public static bool SetSessionManagerPort(ushort A_0)
+        public static bool SetSessionManagerPort(ushort port)
         {
             string xpath = UserOptionsPath + "/Debugger/SessionManagerPort";
-            bool res = setStringOption( xpath, A_0.ToString() );
+            bool res = setStringOption( xpath, port.ToString() );
             return res;
         }
 
-        internal static bool GetZosSettingOption(string A_0, out string A_1)
+        internal static bool GetZosSettingOption(string settingName, out string value)
         {
             bool returnval = false;
-            A_1 = "";
+            value = "";
 
-            if(!TextHelper.HasText( A_0 ))
+            if(!TextHelper.HasText( settingName ))
             {
                 return returnval;
             }
 
             try
             {
-                string xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString() + "/" + A_0;
+                string xpath = UserOptionsPath + "/" + UserSettings.Settings390.ToString() + "/" + settingName;
                 XmlNode node = SettingsDocument.SelectSingleNode( xpath );
                 string text = "";
                 if(node != null)
@@ -1236,7 +1236,7 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_1 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    value = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
                     returnval = true;
                 }
             }
@@ -1248,11 +1248,11 @@ namespace IBM.Data.Tools.Config
             return returnval;
         }
 
-        public static bool GetTableTypeFilter(out string A_0)
+        public static bool GetTableTypeFilter(out string filter)
         {
             generalTrace.Enter( "getTableTypeFilter", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 100 );
             bool flag = false;
-            A_0 = null;
+            filter = null;
             try
             {
                 string xpath = UserOptionsPath + "/" + UserSettings.DBAccess.ToString() + "/" + UserSettings.TableTypeFilter.ToString();
@@ -1265,8 +1265,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_0 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_0 != null) && (A_0.Length > 0))
+                    filter = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((filter != null) && (filter.Length > 0))
                     {
                         flag = true;
                     }
@@ -1277,25 +1277,25 @@ namespace IBM.Data.Tools.Config
                 flag = false;
             }
 
-            generalTrace.Info( 105, A_0 );
+            generalTrace.Info( 105, filter );
             generalTrace.Exit( 107, 0 );
             return flag;
         }
 
-        private static bool getIntOption<T>(string A_0, out T A_1)
+        private static bool getIntOption<T>(string xpath, out T value)
         {
             string strval;
             bool flag;
 
             intOptionTrace.Enter( "userSettingsUtil.getIntOption<T>", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
-            A_1 = default( T );
-            flag = getStringOption( A_0, out strval );
+            value = default( T );
+            flag = getStringOption( xpath, out strval );
 
             if(flag)
             {
                 try
                 {
-                    A_1 = ( T )Convert.ChangeType( strval, typeof( T ) );
+                    value = ( T )Convert.ChangeType( strval, typeof( T ) );
                 }
                 catch(System.InvalidCastException)
                 {
@@ -1312,7 +1312,7 @@ namespace IBM.Data.Tools.Config
 
                 if(!flag)
                 {
-                    intOptionTrace.Info( 0, String.Format( "Value {0} for option {1} could not be converted to a long", strval, A_0 ) );
+                    intOptionTrace.Info( 0, String.Format( "Value {0} for option {1} could not be converted to a long", strval, xpath ) );
                 }
             }
 
@@ -1320,22 +1320,22 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        private static bool getBoolOption(string A_0, out bool A_1)
+        private static bool getBoolOption(string xpath, out bool value)
         {
             string strval;
             bool flag;
 
             boolOptionTrace.Enter( "userSettingsUtil.getBoolOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
-            A_1 = false;
-            flag = getStringOption( A_0, out strval );
+            value = false;
+            flag = getStringOption( xpath, out strval );
 
             if(flag)
             {
-                flag = Boolean.TryParse( strval, out A_1 );
+                flag = Boolean.TryParse( strval, out value );
                 if(!flag)
                 {
-                    boolOptionTrace.Info( 0, String.Format( "Value {0} for setting {1} could not be converted to boolean", strval, A_0 ) );
+                    boolOptionTrace.Info( 0, String.Format( "Value {0} for setting {1} could not be converted to boolean", strval, xpath ) );
                 }
             }
 
@@ -1343,21 +1343,21 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        private static bool getStringOption(string A_0, out string A_1)
+        private static bool getStringOption(string xpath, out string value)
         {
             bool nodeWasfound = false;
-            A_1 = null;
+            value = null;
 
             stringOptionTrace.Enter( "userSettingsUtil.getStringOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
-            XmlNode settingNode = SettingsDocument.SelectSingleNode( A_0 );
+            XmlNode settingNode = SettingsDocument.SelectSingleNode( xpath );
 
             if(settingNode != null)
             {
                 XmlNode valueAttribute = settingNode.SelectSingleNode( "@" + UserSettings.val.ToString() );
                 if(valueAttribute != null)
                 {
-                    A_1 = valueAttribute.Value;
+                    value = valueAttribute.Value;
                     nodeWasfound = true;
                 }
             }
@@ -1366,20 +1366,20 @@ namespace IBM.Data.Tools.Config
             return nodeWasfound;
         }
 
-        private static bool setStringOption(string A_0, string A_1)
+        private static bool setStringOption(string xpath, string value)
         {
             bool nodeWasfound = false;
 
             stringOptionTrace.Enter( "userSettingsUtil.setStringOption", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 4, "userSettingsUtil.cs", 0 );
 
-            XmlNode settingNode = SettingsDocument.SelectSingleNode( A_0 );
+            XmlNode settingNode = SettingsDocument.SelectSingleNode( xpath );
 
             if(settingNode != null)
             {
                 XmlNode valueAttribute = settingNode.SelectSingleNode( "@" + UserSettings.val.ToString() );
                 if(valueAttribute != null)
                 {
-                    valueAttribute.Value = A_1;
+                    valueAttribute.Value = value;
                     nodeWasfound = true;
                 }
             }
@@ -1391,23 +1391,23 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool MeasureControlHeight(PaintEventArgs A_0, Control A_1)
+        public static bool MeasureControlHeight(PaintEventArgs e, Control control)
         {
             bool flag = false;
             string str = null;
             try
             {
-                if((A_1 != null) && TextHelper.HasText( A_1.Text ))
+                if((control != null) && TextHelper.HasText( control.Text ))
                 {
-                    str = A_1.Text;
+                    str = control.Text;
                     string family = null;
                     float emSize = 0f;
                     GetFontName( out family );
                     GetFontSize( out emSize );
                     Font font = new Font( family, emSize + 6f );
                     SizeF ef = new SizeF();
-                    ef = A_0.Graphics.MeasureString( str, font );
-                    A_1.Height = (int)ef.Height;
+                    ef = e.Graphics.MeasureString( str, font );
+                    control.Height = (int)ef.Height;
                     flag = true;
                 }
             }
@@ -1419,24 +1419,24 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        public static bool AutoSizeControl(PaintEventArgs A_0, Control A_1)
+        public static bool AutoSizeControl(PaintEventArgs e, Control control)
         {
             bool flag = false;
             string str = null;
             try
             {
-                if((A_1 != null) && TextHelper.HasText( A_1.Text ))
+                if((control != null) && TextHelper.HasText( control.Text ))
                 {
-                    str = A_1.Text;
+                    str = control.Text;
                     string family = null;
                     float emSize = 0f;
                     GetFontName( out family );
                     GetFontSize( out emSize );
                     Font font = new Font( family, emSize + 6f );
                     SizeF ef = new SizeF();
-                    ef = A_0.Graphics.MeasureString( str, font );
-                    A_1.Width = (int)ef.Width;
-                    A_1.Height = (int)ef.Height;
+                    ef = e.Graphics.MeasureString( str, font );
+                    control.Width = (int)ef.Width;
+                    control.Height = (int)ef.Height;
                     flag = true;
                 }
             }
@@ -1451,18 +1451,18 @@ namespace IBM.Data.Tools.Config
         // ------------------------------------------------------
         // C# methods
         // ------------------------------------------------------
-        public static bool GetTraceSetting(string A_0, out string A_1)
+        public static bool GetTraceSetting(string switchName, out string value)
         {
             bool flag = false;
-            if((A_0 == null) || (A_0.Length == 0))
+            if((switchName == null) || (switchName.Length == 0))
             {
                 throw new ArgumentException( "getTraceSwitch" );
             }
 
-            A_1 = null;
+            value = null;
             try
             {
-                string xpath = UserOptionsPath + "/Trace/" + A_0;
+                string xpath = UserOptionsPath + "/Trace/" + switchName;
                 XmlNode node = SettingsDocument.SelectSingleNode( xpath );
                 string text = "";
                 if(node != null)
@@ -1472,8 +1472,8 @@ namespace IBM.Data.Tools.Config
 
                 if((text != null) && (text.Length > 0))
                 {
-                    A_1 = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
-                    if((A_1 != null) && (A_1.Length > 0))
+                    value = XmlSettingsHelper.GetAttributeValueFromXml( text, UserSettings.val.ToString() );
+                    if((value != null) && (value.Length > 0))
                     {
                         flag = true;
                     }
