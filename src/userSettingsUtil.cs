@@ -30,9 +30,6 @@ namespace IBM.Data.Tools.Config
         private static IBM.Data.Tools.db2vutlx.ToolRegistry daemonHostTrace;
         private static IBM.Data.Tools.db2vutlx.ToolRegistry daemonPortTrace;
 
-        // ------------------------------------------------------
-        // static constructor
-        // ------------------------------------------------------
         static UserSettingsUtil()
         {
             SettingsDocument = new XmlDocument();
@@ -69,9 +66,6 @@ namespace IBM.Data.Tools.Config
             return false;
         }
 
-        // ------------------------------------------------------
-        // C# properties
-        // ------------------------------------------------------
         public static XmlDocument UserSettingsAsDom
         {
             get
@@ -93,9 +87,6 @@ namespace IBM.Data.Tools.Config
             }
         }
 
-        // ------------------------------------------------------
-        // C# properties
-        // ------------------------------------------------------
         public static string UserSettingsAsXml
         {
             get
@@ -127,9 +118,6 @@ namespace IBM.Data.Tools.Config
             }
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetPlatformName(string serverType, out DbPlatformName platformName)
         {
             platformNameTrace.Enter( "getPlatformName", IBM.Data.Tools.db2vutlx.ToolRegistry.TraceKind.FUNCTION, 1, "userSettingsUtil.cs", 200 );
@@ -543,9 +531,6 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetFontSize(out float size)
         {
             bool flag = false;
@@ -579,9 +564,6 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetFontName(out string name)
         {
             bool flag = false;
@@ -679,17 +661,14 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         private static void ApplyUserFont(Control control)
         {
             string requestedfont = null;
             float requestedsize = 0f;
             try
             {
-                if(!(!GetFontName( out requestedfont )) &&
-                    !(!GetFontSize( out requestedsize )))
+                if(GetFontName( out requestedfont ) &&
+                    GetFontSize( out requestedsize ))
                 {
                     System.Drawing.Font fnt = new System.Drawing.Font( requestedfont, requestedsize, control.Font.Style );
                     control.Font = fnt;
@@ -700,9 +679,6 @@ namespace IBM.Data.Tools.Config
             }
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static void ApplyFontToChildren(Control control)
         {
             if(control != null)
@@ -718,17 +694,11 @@ namespace IBM.Data.Tools.Config
             }
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool ApplyFontRecursively(Control control)
         {
             return ApplyFontToControl( control, true );
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool ApplyFontToControl(Control control, bool includeControl)
         {
             bool flag = false;
@@ -756,17 +726,11 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool ApplyFontToForm(Form form)
         {
             return ApplyFontToControl( form, false );
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetCollectionId(out string collectionId)
         {
             bool flag = false;
@@ -854,9 +818,6 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetDefaultScript(DbPlatformName platform, ObjectType objectType, out string script)
         {
             bool flag = false;
@@ -886,8 +847,7 @@ namespace IBM.Data.Tools.Config
                     xpath = UserOptionsPath + "/SettingsLUW";
                 }
 
-                ObjectType type = objectType;
-                switch(type)
+                switch(objectType)
                 {
                     case ObjectType.SP:
                         xpath += "/DefaultProcedureScript";
@@ -922,9 +882,6 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetPlatformSetting(DbPlatformName platform, string settingName, out string value)
         {
             bool flag = false;
@@ -1388,9 +1345,6 @@ namespace IBM.Data.Tools.Config
             return nodeWasfound;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool MeasureControlHeight(PaintEventArgs e, Control control)
         {
             bool flag = false;
@@ -1405,8 +1359,7 @@ namespace IBM.Data.Tools.Config
                     GetFontName( out family );
                     GetFontSize( out emSize );
                     Font font = new Font( family, emSize + 6f );
-                    SizeF ef = new SizeF();
-                    ef = e.Graphics.MeasureString( str, font );
+                    SizeF ef = e.Graphics.MeasureString( str, font );
                     control.Height = (int)ef.Height;
                     flag = true;
                 }
@@ -1433,8 +1386,7 @@ namespace IBM.Data.Tools.Config
                     GetFontName( out family );
                     GetFontSize( out emSize );
                     Font font = new Font( family, emSize + 6f );
-                    SizeF ef = new SizeF();
-                    ef = e.Graphics.MeasureString( str, font );
+                    SizeF ef = e.Graphics.MeasureString( str, font );
                     control.Width = (int)ef.Width;
                     control.Height = (int)ef.Height;
                     flag = true;
@@ -1448,9 +1400,6 @@ namespace IBM.Data.Tools.Config
             return flag;
         }
 
-        // ------------------------------------------------------
-        // C# methods
-        // ------------------------------------------------------
         public static bool GetTraceSetting(string switchName, out string value)
         {
             bool flag = false;
