@@ -564,15 +564,15 @@ namespace IBM.Data.Tools.Config{
 			dbNode.Attributes.Append(attributedbname);
 
 			attributedbname = doc.CreateAttribute(CacheElem.DBDEFAULTOWNER.ToString());
-			attributedbname.Value = db.AdditionalOptions;
+			attributedbname.Value = db.DefaultOwner;
 			dbNode.Attributes.Append(attributedbname);
 
 			attributedbname = doc.CreateAttribute(CacheElem.DBPACKAGEOWNER.ToString());
-			attributedbname.Value = db.ExtraSettingOne;
+			attributedbname.Value = db.PackageOwner;
 			dbNode.Attributes.Append(attributedbname);
 
 			attributedbname = doc.CreateAttribute(CacheElem.DBBUILDOWNER.ToString());
-			attributedbname.Value = db.ExtraSettingTwo;
+			attributedbname.Value = db.BuildOwner;
 			dbNode.Attributes.Append(attributedbname);
 
 			attributedbname = doc.CreateAttribute(CacheElem.DBCONNISONLINE.ToString());

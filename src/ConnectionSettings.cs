@@ -20,9 +20,9 @@ namespace IBM.Data.Tools.Config
 			private DbPlatformName	m_PlatformName;
 			private DbPlatformVersion m_PlatformVersion;
 			private string			m_ConnString;
-			public string			AdditionalOptions;
-			public readonly string	ExtraSettingOne;
-			public readonly string	ExtraSettingTwo;
+			public string			DefaultOwner;
+			public readonly string	PackageOwner;
+			public readonly string	BuildOwner;
 			public readonly string	CustomSetting;
 			private bool			m_IsOnline;
 			private string			m_DefaultSchema;
@@ -236,7 +236,7 @@ namespace IBM.Data.Tools.Config
 			/// <summary>
 			/// Constructor w/o sever name and platform info
 			/// </summary>
-			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_UserName, String A_Password, String A_AdditionalOptions, bool A_IsOnline)
+			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_UserName, String A_Password, String A_DefaultOwner, bool A_IsOnline)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
@@ -245,7 +245,7 @@ namespace IBM.Data.Tools.Config
 				this.Prefetch = A_Prefetch;
 				this.DbType = A_DBType;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.IsOnline = A_IsOnline;
 			}
 
@@ -253,7 +253,7 @@ namespace IBM.Data.Tools.Config
 			/// <summary>
 			/// Constructor with server name, but no platform info
 			/// </summary>
-			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_ServerName, String A_UserName, String A_Password, String A_AdditionalOptions, bool A_IsOnline)
+			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_ServerName, String A_UserName, String A_Password, String A_DefaultOwner, bool A_IsOnline)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
@@ -263,14 +263,14 @@ namespace IBM.Data.Tools.Config
 				this.Prefetch = A_Prefetch;
 				this.DbType = A_DBType;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.IsOnline = A_IsOnline;
 			}
 
 			/// <summary>
 			/// Constructor with Platform Name and Platform Version, but not server name
 			/// </summary>
-			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_UserName, String A_Password, String A_AdditionalOptions, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, bool A_IsOnline)
+			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_UserName, String A_Password, String A_DefaultOwner, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, bool A_IsOnline)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
@@ -279,7 +279,7 @@ namespace IBM.Data.Tools.Config
 				this.Prefetch = A_Prefetch;
 				this.DbType = A_DBType;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.PlatformName = A_PlatformName;
 				this.PlatformVersion = A_PlatformVersion;
 				this.ConnString = A_ConnString;
@@ -289,7 +289,7 @@ namespace IBM.Data.Tools.Config
 			/// <summary>
 			/// Constructor with platform name, version and server name
 			/// </summary>
-			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_ServerName, String A_UserName, String A_Password, String A_AdditionalOptions, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, bool A_IsOnline)
+			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_ServerName, String A_UserName, String A_Password, String A_DefaultOwner, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, bool A_IsOnline)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
@@ -299,7 +299,7 @@ namespace IBM.Data.Tools.Config
 				this.Prefetch = A_Prefetch;
 				this.DbType = A_DBType;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.PlatformName = A_PlatformName;
 				this.PlatformVersion = A_PlatformVersion;
 				this.ConnString = A_ConnString;
@@ -307,10 +307,10 @@ namespace IBM.Data.Tools.Config
 			}
 
 			/// <summary>
-			/// Constructor with platform info and two extra settings, but not server name
+			/// Constructor with platform info and the package and build owners, but not server name
 			/// </summary>
 			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_UserName, String A_Password,
-				String A_AdditionalOptions, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, String A_ExtraSettingOne, String A_ExtraSettingTwo)
+				String A_DefaultOwner, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, String A_PackageOwner, String A_BuildOwner)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
@@ -319,19 +319,19 @@ namespace IBM.Data.Tools.Config
 				this.Prefetch = A_Prefetch;
 				this.DbType = A_DBType;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.PlatformName = A_PlatformName;
 				this.PlatformVersion = A_PlatformVersion;
 				this.ConnString = A_ConnString;
-				this.ExtraSettingTwo = A_ExtraSettingTwo;
-				this.ExtraSettingOne = A_ExtraSettingOne;
+				this.BuildOwner = A_BuildOwner;
+				this.PackageOwner = A_PackageOwner;
 			}
 
 			/// <summary>
-			/// Constructor with Platform Name, Platform Version, Server Name and two extra settings
+			/// Constructor with Platform Name, Platform Version, Server Name and the package and build owners
 			/// </summary>
 			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_DBType, int A_Timeout, bool A_Prefetch, String A_ServerName, String A_UserName, String A_Password,
-							String A_AdditionalOptions, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, String A_ExtraSettingOne, String A_ExtraSettingTwo)
+							String A_DefaultOwner, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, String A_PackageOwner, String A_BuildOwner)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
@@ -341,24 +341,24 @@ namespace IBM.Data.Tools.Config
 				this.Prefetch = A_Prefetch;
 				this.DbType = A_DBType;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.PlatformName = A_PlatformName;
 				this.PlatformVersion = A_PlatformVersion;
 				this.ConnString = A_ConnString;
-				this.ExtraSettingTwo = A_ExtraSettingTwo;
-				this.ExtraSettingOne = A_ExtraSettingOne;
+				this.BuildOwner = A_BuildOwner;
+				this.PackageOwner = A_PackageOwner;
 			}
 
 			/// <summary>
 			/// Constructor without server name or platform info
 			/// </summary>
-			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_UserName, String A_Password, String A_AdditionalOptions, bool A_IsOnline)
+			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_UserName, String A_Password, String A_DefaultOwner, bool A_IsOnline)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
 				this.DatabaseAliasName = A_DbAliasName;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.IsOnline = A_IsOnline;
 			}
 
@@ -366,13 +366,13 @@ namespace IBM.Data.Tools.Config
 			/// Constructor with platform name and version, no server name
 			/// </summary>
 			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_UserName, String A_Password, 
-				String A_AdditionalOptions, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, bool A_IsOnline)
+				String A_DefaultOwner, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, bool A_IsOnline)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
 				this.DatabaseAliasName = A_DbAliasName;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.PlatformName = A_PlatformName;
 				this.PlatformVersion = A_PlatformVersion;
 				this.ConnString = A_ConnString;
@@ -380,21 +380,21 @@ namespace IBM.Data.Tools.Config
 			}
 
 			/// <summary>
-			/// Constructor with platform name and version and two extra settings, no server name
+			/// Constructor with platform name and version and the package and build owners, no server name
 			/// </summary>
 			public ConnectionSettings(String A_ConnName, String A_DbAliasName, String A_UserName, String A_Password, 
-				String A_AdditionalOptions, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, String A_ExtraSettingOne, String A_ExtraSettingTwo)
+				String A_DefaultOwner, DbPlatformName A_PlatformName, DbPlatformVersion A_PlatformVersion, String A_ConnString, String A_PackageOwner, String A_BuildOwner)
 			{
 				this.UserName = A_UserName;
 				this.Password = A_Password;
 				this.DatabaseAliasName = A_DbAliasName;
 				this.ConnName = A_ConnName;
-				this.AdditionalOptions = A_AdditionalOptions;
+				this.DefaultOwner = A_DefaultOwner;
 				this.PlatformName = A_PlatformName;
 				this.PlatformVersion = A_PlatformVersion;
 				this.ConnString = A_ConnString;
-				this.ExtraSettingTwo = A_ExtraSettingTwo;
-				this.ExtraSettingOne = A_ExtraSettingOne;
+				this.BuildOwner = A_BuildOwner;
+				this.PackageOwner = A_PackageOwner;
 			}
 		#endregion
 	}

@@ -39,9 +39,9 @@ namespace IBM.Data.Tools.Config.Tests
                 Assert.Equal("database=SAMPLE", read.ConnString);
                 Assert.Equal(DbPlatformName.OS390, read.PlatformName);
                 Assert.Equal(DbPlatformVersion.DB_VERSION_7, read.PlatformVersion);
-                Assert.Equal("OWNER", read.AdditionalOptions);
-                Assert.Equal("PKG", read.ExtraSettingOne);
-                Assert.Equal("BLD", read.ExtraSettingTwo);
+                Assert.Equal("OWNER", read.DefaultOwner);
+                Assert.Equal("PKG", read.PackageOwner);
+                Assert.Equal("BLD", read.BuildOwner);
                 Assert.Equal("SCHEMA1", read.DefaultSchema);
                 Assert.False(read.IsOnline);
             }
