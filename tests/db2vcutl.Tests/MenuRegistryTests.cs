@@ -62,7 +62,7 @@ namespace IBM.Data.Tools.Config.Tests
             FolderEntry root = UiConfigLoader.FindFolder("Root");
             Assert.Equal("Load", root.Handler.Name);
             Assert.Same(typeof(Plugin), root.TargetType);
-            Assert.Null(root.ActionMethod);
+            Assert.Null(root.NodeClickHandler);
             CommandEntry refresh = (CommandEntry)root.Children[0];
             Assert.Equal("Refresh", refresh.Caption);
             Assert.Equal("OnClick", refresh.CommandMethod.Name);
