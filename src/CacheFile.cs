@@ -343,108 +343,70 @@ namespace IBM.Data.Tools.Config{
 			XmlDocument docu = new XmlDocument();
 			docu.LoadXml(doc);
 
-			do{
 			 if(docu.DocumentElement.Attributes["DBALIAS"] != null)
 				 alias = docu.DocumentElement.Attributes["DBALIAS"].Value;
-			}
-			while(false);
 
-			do{
 			 if(docu.DocumentElement.Attributes[CacheElem.SERVER.ToString()] != null)
 				 serv = docu.DocumentElement.Attributes[CacheElem.SERVER.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.TIMEOUT.ToString()] != null)
 				 timeout = System.Convert.ToInt32(docu.DocumentElement.Attributes[CacheElem.TIMEOUT.ToString()].Value);
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[UserSettings.PrefetchCache.ToString()] != null)
 				 prefetch = System.Convert.ToBoolean(docu.DocumentElement.Attributes[UserSettings.PrefetchCache.ToString()].Value);
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBTYPE.ToString()] != null)
 				 type = docu.DocumentElement.Attributes[CacheElem.DBTYPE.ToString()].Value;
-			}
-			while(false);
-			do{ 
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBCONNNAME.ToString()] != null)
 				 name = docu.DocumentElement.Attributes[CacheElem.DBCONNNAME.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBUSER.ToString()] != null)
 				 user = docu.DocumentElement.Attributes[CacheElem.DBUSER.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBPASSWORD.ToString()] != null)
 				 pass = docu.DocumentElement.Attributes[CacheElem.DBPASSWORD.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBDEFAULTOWNER.ToString()] != null)
 				 oOwner = docu.DocumentElement.Attributes[CacheElem.DBDEFAULTOWNER.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBPACKAGEOWNER.ToString()] != null)
 				 pOwner = docu.DocumentElement.Attributes[CacheElem.DBPACKAGEOWNER.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBBUILDOWNER.ToString()] != null)
 				 bOwner = docu.DocumentElement.Attributes[CacheElem.DBBUILDOWNER.ToString()].Value;
-			}
-			while(false);
-			do{
+
 			 if(docu.DocumentElement.Attributes[CacheElem.DBCONNISONLINE.ToString()] != null)
 				 online = docu.DocumentElement.Attributes[CacheElem.DBCONNISONLINE.ToString()].Value;
-			}
-			while(false);
 
-			DbPlatformName name1;
+			DbPlatformName platformname;
 
-			do{
              if(docu.DocumentElement.Attributes[CacheElem.DBPLATFORMNAME.ToString()] != null)
              {
 				 os = docu.DocumentElement.Attributes[CacheElem.DBPLATFORMNAME.ToString()].Value;
-				 name1 = ParseFullPlatformName(os);
+				 platformname = ParseFullPlatformName(os);
 			 }
 			 else
-				 name1 = DbPlatformName.NONE;
-			}
-			while(false);
+				 platformname = DbPlatformName.NONE;
 
-			DbPlatformVersion ver;
+			DbPlatformVersion platformVersion;
 
-			do{
 			if(docu.DocumentElement.Attributes[CacheElem.DBPLATFORMVERSION.ToString()] != null)
 			{
 				platformVer = docu.DocumentElement.Attributes[CacheElem.DBPLATFORMVERSION.ToString()].Value;
-				ver = ParsePlatformVersion(platformVer);
+				platformVersion = ParsePlatformVersion(platformVer);
 			}
 			else
-				ver = DbPlatformVersion.NONE;
-			}
-			while(false);
+				platformVersion = DbPlatformVersion.NONE;
 
-			do{
 			 if(docu.DocumentElement.Attributes[CacheElem.DBCONNSTRING.ToString()] != null)
 				 cstring = docu.DocumentElement.Attributes[CacheElem.DBCONNSTRING.ToString()].Value;
-			}
-			while(false);
 
-			db = new ConnectionSettings(name, alias, type, timeout, prefetch, serv, user, pass, oOwner, name1, ver, cstring, pOwner, bOwner);
+			db = new ConnectionSettings(name, alias, type, timeout, prefetch, serv, user, pass, oOwner, platformname, platformVersion, cstring, pOwner, bOwner);
 			db.IsOnline = ParseBoolFlag(online);
 
-			do{
 			 if(docu.DocumentElement.Attributes[CacheElem.DBDEFSCHEMA.ToString()] != null)
 				 db.DefaultSchema = docu.DocumentElement.Attributes[CacheElem.DBDEFSCHEMA.ToString()].Value;
-			}
-			while(false);
 
 			return db;
 		}
