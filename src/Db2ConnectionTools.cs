@@ -195,13 +195,13 @@ namespace IBM.Data.Tools.Config
             bool success = false;
             DbPlatformName pname = DbPlatformName.NONE;
             DbPlatformVersion pver = DbPlatformVersion.NONE;
-            string error = null;
+            string connString = null;
             if(dbinfo == null)
                 return false;
             try
             {
                 if(TextHelper.HasText(dbinfo.UserName) && TextHelper.HasText(dbinfo.Password))
-                    Db2ConnectionTools.GetServerInfo(dbinfo, out pname, out pver, out error);
+                    Db2ConnectionTools.GetServerInfo(dbinfo, out pname, out pver, out connString);
                 success = true;
             }
             catch(DB2Exception e)
@@ -227,43 +227,43 @@ namespace IBM.Data.Tools.Config
                     dbinfo.Password = "";
 
 
-                    error = dbinfo.ConnString;
+                    connString = dbinfo.ConnString;
 
 
-                    if(TextHelper.HasText(error))
+                    if(TextHelper.HasText(connString))
                     {
-                        int inx = error.IndexOf(";Password");
+                        int inx = connString.IndexOf(";Password");
                         if(inx <0)
                         {
-                            inx = error.IndexOf(";password");
+                            inx = connString.IndexOf(";password");
                         }
                         if(inx > 0)
                         {
-                            error = error.Substring(0, inx);
+                            connString = connString.Substring(0, inx);
                         }
-                        int inx2 = error.IndexOf(";user");
+                        int inx2 = connString.IndexOf(";user");
                         if(inx2 > 0)
                         {
-                            error = error.Substring(0, inx2);
+                            connString = connString.Substring(0, inx2);
                         }
                     }
-                    dbinfo.ConnString = error;
+                    dbinfo.ConnString = connString;
                 }
                 success = false;
             }
             return success;
         }
-        public static bool TryGetServerInfo(ConnectionSettings dbinfo, out DbPlatformName platformName, out DbPlatformVersion platformVer, out string errorinfo )
+        public static bool TryGetServerInfo(ConnectionSettings dbinfo, out DbPlatformName platformName, out DbPlatformVersion platformVer, out string connString )
         {   
             bool res = false;
-            errorinfo = null;
+            connString = null;
             platformName = DbPlatformName.NONE;
             platformVer = DbPlatformVersion.NONE;
             if(dbinfo == null)
                 return false;
             try
             {
-                GetServerInfo(dbinfo, out platformName, out platformVer, out errorinfo );
+                GetServerInfo(dbinfo, out platformName, out platformVer, out connString );
                 res = platformName != DbPlatformName.NONE;
             }
             catch
@@ -273,13 +273,13 @@ namespace IBM.Data.Tools.Config
             return res;
         }
 
-        public static bool TryGetServerInfoDetailed(ConnectionSettings dbinfo, out DbPlatformName platformName, out DbPlatformVersion platformVer, out string errorinfo , out string errordetail )
+        public static bool TryGetServerInfoDetailed(ConnectionSettings dbinfo, out DbPlatformName platformName, out DbPlatformVersion platformVer, out string connString , out string errordetail )
         {
             bool res = false;
             int i;
             errordetail= "";
 
-            errorinfo = null;
+            connString = null;
             res = false;
             platformName = DbPlatformName.NONE;
             platformVer = DbPlatformVersion.NONE;
@@ -287,7 +287,7 @@ namespace IBM.Data.Tools.Config
                 return res;
             try
             {
-                GetServerInfo(dbinfo, out platformName, out platformVer, out errorinfo );
+                GetServerInfo(dbinfo, out platformName, out platformVer, out connString );
                 res = platformName != DbPlatformName.NONE;
             }
             catch(DB2Exception e)
@@ -295,9 +295,7 @@ namespace IBM.Data.Tools.Config
                 errordetail = "";
                 for(i = 0; i<e.Errors.Count; i++)
                 {
-                    string tmp;
-                    tmp = errordetail;
-                    errordetail = tmp+i+": "+CNLS.loadString("GeneralError")+": "+e.Errors[i].Message+": "+e.Errors[i].NativeError+": "+e.Errors[i].Source+": "+e.Errors[i].SQLState;
+                    errordetail = errordetail+i+": "+CNLS.loadString("GeneralError")+": "+e.Errors[i].Message+": "+e.Errors[i].NativeError+": "+e.Errors[i].Source+": "+e.Errors[i].SQLState;
                 }
                 res =false;
             }
