@@ -112,8 +112,8 @@ namespace IBM.Data.Tools.Config
 
                 // 8 byte, 64 bit
                 byte[]
-                    key = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF },
-                    vector = { 0x12, 0x34, 0x56, 0x78, 0x90, 0xAB, 0xCD, 0xEF };
+                    key = Key,
+                    vector = InitVector;
 
                 algorithm.Key = key;
                 algorithm.IV = vector;
@@ -147,8 +147,8 @@ namespace IBM.Data.Tools.Config
 
             // 8 byte, 64 bit
             byte[]
-                key = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF },
-                vector = { 0x12, 0x34, 0x56, 0x78, 0x90, 0xAB, 0xCD, 0xEF };
+                key = Key,
+                vector = InitVector;
 
             algorithm.Key = key;
             algorithm.IV = vector;
