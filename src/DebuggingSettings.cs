@@ -693,12 +693,12 @@ namespace IBM.Data.Tools.Config
         {
             Trace TRACE = new Trace("DebuggingSettings.getConnectionString()", Trace.trcXml, Trace.severityError, fileName, 0);
             string returnValue = null;
-            string isolationNodePath ="/DebuggingInfo/DATACONNECTION/@DBCONNSTRING";
-            XmlNode isolationNode = m_debuggingSettings.SelectSingleNode(isolationNodePath);
+            string connectionStringNodePath ="/DebuggingInfo/DATACONNECTION/@DBCONNSTRING";
+            XmlNode connectionStringNode = m_debuggingSettings.SelectSingleNode(connectionStringNodePath);
 
-            if (isolationNode != null)
+            if (connectionStringNode != null)
             {
-                returnValue = isolationNode.Value;
+                returnValue = connectionStringNode.Value;
             }
             TRACE.trcFunctionExit(0, (returnValue != null && returnValue.Length > 0) ? 1 : 0);
             return returnValue;
@@ -1274,10 +1274,10 @@ namespace IBM.Data.Tools.Config
             Trace TRACE = new Trace("DebuggingSettings.setDataConnectionAttribute(string, string)", Trace.trcXml, Trace.severityError, fileName);
 
             //Get the attribute node
-            string isolationNodePath = "/DebuggingInfo/DATACONNECTION/@"+attributeName;
-            XmlNode isolationNode = m_debuggingSettings.SelectSingleNode(isolationNodePath);
+            string attributeNodePath = "/DebuggingInfo/DATACONNECTION/@"+attributeName;
+            XmlNode attributeNode = m_debuggingSettings.SelectSingleNode(attributeNodePath);
 
-            if (isolationNode == null)
+            if (attributeNode == null)
             {
                 XmlDocument xmlDocument;
                 //the node doesn't exist
@@ -1306,16 +1306,16 @@ namespace IBM.Data.Tools.Config
                     parent.AppendChild(datasourceElement);
                 }
 
-                isolationNode = datasourceElement.SelectSingleNode(attributeName);
-                if (isolationNode == null)
+                attributeNode = datasourceElement.SelectSingleNode(attributeName);
+                if (attributeNode == null)
                 {
-                    isolationNode = xmlDocument.CreateAttribute(attributeName);
-                    datasourceElement.Attributes.Append((XmlAttribute) isolationNode);
+                    attributeNode = xmlDocument.CreateAttribute(attributeName);
+                    datasourceElement.Attributes.Append((XmlAttribute) attributeNode);
                 }
             }
-            if (isolationNode != null)
+            if (attributeNode != null)
             {
-                isolationNode.Value = value;
+                attributeNode.Value = value;
             }
 
             TRACE.trcFunctionExit(0, 0);

@@ -57,7 +57,7 @@ namespace IBM.Data.Tools.Config
     {
         public ReflectionHelper() { }
 
-        public static bool TryResolveMethod(string methodName, Type[] ObjectTypee, out MethodInfo mi)
+        public static bool TryResolveMethod(string methodName, Type[] argumentTypes, out MethodInfo mi)
         {
             bool result = false;
             mi = null;
@@ -84,7 +84,7 @@ namespace IBM.Data.Tools.Config
                 assembly.GetTypes();
                 Type t = assembly.GetType(parts[1]);
                 t.GetMethods();
-                mi = t.GetMethod(parts[2], ObjectTypee);
+                mi = t.GetMethod(parts[2], argumentTypes);
 
                 if (mi != null)
                     result = true;
@@ -294,9 +294,9 @@ namespace IBM.Data.Tools.Config
             IComparable v = (IComparable) y.GetType().GetMethod(this.methodName).Invoke(y, null);
 
             if (this.dir != null && this.dir.ToUpper().Equals("DSC"))
-                return v.CompareTo((object) u);
+                return v.CompareTo(u);
 
-            return u.CompareTo((object) v);
+            return u.CompareTo(v);
         }
     }
 

@@ -39,7 +39,7 @@ namespace IBM.Data.Tools.Config{ public class MetadataCache {
       FileUtil.createUniqueFile(directory, type, prefix, "_tmp", out stream);
       if (stream == null)
         return null;
-      StreamWriter writer = new StreamWriter((Stream)stream);
+      StreamWriter writer = new StreamWriter(stream);
       /* Grab path to later return. */
       filePath = stream.Name;
       /* Write to file */
@@ -75,7 +75,7 @@ namespace IBM.Data.Tools.Config{ public class MetadataCache {
         return dataSet;
       if (document == null || document.DocumentElement == null)
         return dataSet;
-      string rootName = document.DocumentElement.Name.ToString();
+      string rootName = document.DocumentElement.Name;
       if (objectType == null || objectType.Length == 0)
         return null;
       DataTable table = new DataTable(objectType);
@@ -153,7 +153,7 @@ namespace IBM.Data.Tools.Config{ public class MetadataCache {
             continue;
           if (string.Compare(name, "TABNAME", false) == 0 || string.Compare(name, "TABSCHEMA", false) == 0)
             continue;
-          row[columnName] = (object)value;
+          row[columnName] = value;
         }
         table.Rows.Add(row);
       }

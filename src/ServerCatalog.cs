@@ -90,12 +90,12 @@ namespace IBM.Data.Tools.Config
 
                                     if (parts != null && parts.GetLength (0) != 0)
                                     {
-                                        firstPart = parts [0].ToString ();
+                                        firstPart = parts [0];
                                         machineName = GetMachineName ();
 
                                         if (String.Compare (firstPart, machineName, true) == 0)
                                         {
-                                            hostName = DefaultHost.ToString ();
+                                            hostName = DefaultHost;
                                             isLocal = true;
                                         }
                                     }
@@ -112,7 +112,7 @@ namespace IBM.Data.Tools.Config
                     if (isLocal != true)
                     {
                         row = table.NewRow ();
-                        row [CacheElem.HOSTNAME.ToString ()] = DefaultHost.ToString ();
+                        row [CacheElem.HOSTNAME.ToString ()] = DefaultHost;
                         table.Rows.Add (row);
                     }
 
