@@ -129,13 +129,13 @@ namespace IBM.Data.Tools.Config{
 			
 			if(oNode != null)
 			{
-				if((mode = oNode.Attributes[CacheElem.MODE.ToString()].Value) != null)
+				if((mode = oNode.Attributes[CacheElem.MODE.ToString()]?.Value) != null)
 					filter.Mode = ParseFilterMode(mode);
 				else filter.Mode = FilterMode.OR;
 
 				string es;
 				
-				if((es = oNode.Attributes[CacheElem.ExcludeSystemSchemas.ToString()].Value) != null)
+				if((es = oNode.Attributes[CacheElem.ExcludeSystemSchemas.ToString()]?.Value) != null)
 					filter.ExcludeSystemSchemas = ParseBoolFlag(es);
 
 				s = "true";
@@ -737,7 +737,7 @@ namespace IBM.Data.Tools.Config{
 
                         attributedbPassword.Value = "";
 
-                        string cstring = attributedbConnString.Value;
+                        string cstring = attributedbConnString == null ? "" : attributedbConnString.Value;
                         int pwIndex = cstring.IndexOf(";Password");
                         if (pwIndex < 0)
                             pwIndex = cstring.IndexOf(";password");
@@ -765,8 +765,9 @@ namespace IBM.Data.Tools.Config{
                     attributedbUser.Value = "";
                     string connString = attributedbConnString.Value;
                     int userIndex = connString.IndexOf(";user");
+                    int afterUserIndex = connString.IndexOf(";", userIndex + 1);
                     if (userIndex > 0)
-                        attributedbConnString.Value = connString.Substring(0, userIndex);
+                        attributedbConnString.Value = connString.Substring(0, userIndex) + (afterUserIndex > 0 ? connString.Substring(afterUserIndex) : "");
                 }
                 ret = true;
             }
@@ -803,7 +804,7 @@ namespace IBM.Data.Tools.Config{
 				{
 
 					passString = passwordList[passNodeListCount];
-					string[] sp = passString.Split(new Char[]{';'});
+					string[] sp = passString.Split(new Char[]{';'}, 2);
 
 					if(sp.Length > 1) 
 					{
@@ -832,6 +833,7 @@ namespace IBM.Data.Tools.Config{
 				int pos = connectionNames.IndexOf(dbConnName);
 
 				attributedbPassword.Value = (string)connectionPasswords[pos];
+				if(attributedbConnString == null) continue;
 
 				string dbConnString = attributedbConnString.Value;
 				int val = dbConnString.IndexOf(";Password");

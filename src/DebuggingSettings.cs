@@ -1053,6 +1053,14 @@ namespace IBM.Data.Tools.Config
             {
             }
 
+            catch (FormatException)
+            {
+            }
+
+            catch (OverflowException)
+            {
+            }
+
             return traceLevel;
         }
         public void setTraceLevel(ushort value)

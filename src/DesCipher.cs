@@ -169,7 +169,7 @@ namespace IBM.Data.Tools.Config
                 result = false;
 
             byte[]
-                bytes = new byte[text.Length];
+                bytes = new byte[text == null ? 0 : text.Length];
             encrypted = null;
             try
             {

@@ -451,15 +451,15 @@ namespace IBM.Data.Tools.Config
             bool bSuccess;
             errorMessage = null;
             bSuccess = false;
+            XmlTextReader reader = null;
+            FileStream fs = null;
             try
             {
                 if (!TextHelper.HasText(url))
                 {
                     return bSuccess;
                 }
-                XmlTextReader reader;
                 String contents;
-                FileStream fs;
                 StreamWriter sw;
                 if (!TextHelper.HasText(fileName))
                 {
@@ -486,6 +486,13 @@ namespace IBM.Data.Tools.Config
             {
                 errorMessage = e.Message;
                 bSuccess = false;
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                if (fs != null)
+                    fs.Close();
             }
             return bSuccess;
         }

@@ -9,6 +9,7 @@ namespace IBM.Data.Tools.Config{ public class MetadataCache {
 
   public static string WriteCacheFile ( string objectType, string xmlText, string serverName) {
     string filePath = null;
+    FileStream stream = null;
     try {
       string serverPath = null;
       if (!TextHelper.HasText(serverName))
@@ -35,7 +36,6 @@ namespace IBM.Data.Tools.Config{ public class MetadataCache {
         Directory.CreateDirectory(directory);
       /* Create the file in the File System. */
       ObjectType type = ConnectionXmlSerializer.ParseObjectType(objectType);
-      FileStream stream = null;
       FileUtil.createUniqueFile(directory, type, prefix, "_tmp", out stream);
       if (stream == null)
         return null;
@@ -48,7 +48,11 @@ namespace IBM.Data.Tools.Config{ public class MetadataCache {
       writer.Close();
       stream.Close();
     } catch (Exception ex) {
+      filePath = null;
       MessageBox.Show(ex.Message);
+    } finally {
+      if (stream != null)
+        stream.Close();
     }
     return filePath;
   }

@@ -386,6 +386,7 @@ namespace IBM.Data.Tools.Config
                 }
                 catch
                 {
+                    ConnectTimeoutSetting = null;
                     flag = false;
                 }
             }
@@ -955,7 +956,7 @@ namespace IBM.Data.Tools.Config
             returnval = GetZosSettingOption( "DefaultStayResident", out str );
             if(returnval)
             {
-                stayResident = Convert.ToBoolean( str );
+                returnval = Boolean.TryParse( str, out stayResident );
             }
 
             return returnval;
@@ -1360,6 +1361,7 @@ namespace IBM.Data.Tools.Config
                     GetFontSize( out emSize );
                     Font font = new Font( family, emSize + 6f );
                     SizeF ef = e.Graphics.MeasureString( str, font );
+                    font.Dispose();
                     control.Height = (int)ef.Height;
                     flag = true;
                 }
@@ -1387,6 +1389,7 @@ namespace IBM.Data.Tools.Config
                     GetFontSize( out emSize );
                     Font font = new Font( family, emSize + 6f );
                     SizeF ef = e.Graphics.MeasureString( str, font );
+                    font.Dispose();
                     control.Width = (int)ef.Width;
                     control.Height = (int)ef.Height;
                     flag = true;

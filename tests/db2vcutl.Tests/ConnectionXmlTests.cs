@@ -122,6 +122,7 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.Equal("LIKE", first.Criteria);
             Assert.Equal(new object[] { "DB2%", "APP" }, first.Values.ToArray());
             Assert.Equal(FilterType.NAME, ((FilterElement)read.FilterElements[1]).FilterType);
+            Assert.Equal(FilterMode.OR, ConnectionXmlSerializer.ReadCacheFilter(doc.CreateElement("FILTER")).Mode);
         }
     }
 }

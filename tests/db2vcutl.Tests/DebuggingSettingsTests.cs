@@ -42,6 +42,7 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.Equal("Procedure", read.getMode());
             Assert.Equal(3, read.getTraceLevel());
             Assert.Equal(DebuggingSettings.DefaultTraceLevel, new DebuggingSettings().getTraceLevel());
+            Assert.Equal(DebuggingSettings.DefaultTraceLevel, new DebuggingSettings("<DebuggingInfo><TraceLevel>high</TraceLevel></DebuggingInfo>").getTraceLevel());
             Assert.Equal("\"S1\".\"my\"\"proc\"", read.getRoutineNameAndSchema());
 
             read.removeDebuggerDaemonPort();

@@ -109,6 +109,7 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.Equal("<DATACONNECTIONS version=\"2\" />", File.ReadAllText(target));
             Assert.False(FileUtil.createXmlFileFromURL(file, Path.Combine(dir, "absent.xml"), out error));
             Assert.NotNull(error);
+            File.WriteAllText(file, "<DATACONNECTIONS/>");
         }
     }
 }

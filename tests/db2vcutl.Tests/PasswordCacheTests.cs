@@ -9,8 +9,9 @@ namespace IBM.Data.Tools.Config.Tests
     {
         const string Connections =
             "<DATACONNECTIONS>" +
+            "<DATACONNECTION DBCONNNAME='c0' DBPASSWORD='p0'/>" +
             "<DATACONNECTION DBCONNNAME='c1' DBUSER='u1' DBPASSWORD='p1' DBCONNSTRING='database=A;Password=p1;user Id=u1'/>" +
-            "<DATACONNECTION DBCONNNAME='c2' DBUSER='u2' DBPASSWORD='p2' DBCONNSTRING='database=B;user Id=u2;password=p2'/>" +
+            "<DATACONNECTION DBCONNNAME='c2' DBUSER='u2' DBPASSWORD='p;2' DBCONNSTRING='database=B;user Id=u2;password=p2;schema=S'/>" +
             "</DATACONNECTIONS>";
 
         static XmlDocument Load(bool saveUserInfo, out string passwords)
@@ -31,7 +32,7 @@ namespace IBM.Data.Tools.Config.Tests
             XmlNode c2 = doc.SelectSingleNode("//DATACONNECTION[@DBCONNNAME='c2']");
             Assert.Equal("", c1.Attributes["DBPASSWORD"].Value);
             Assert.Equal("database=A;user Id=u1", c1.Attributes["DBCONNSTRING"].Value);
-            Assert.Equal("database=B;user Id=u2", c2.Attributes["DBCONNSTRING"].Value);
+            Assert.Equal("database=B;user Id=u2;schema=S", c2.Attributes["DBCONNSTRING"].Value);
             Assert.Equal("u1", c1.Attributes["DBUSER"].Value);
 
             string file = Path.GetTempFileName();
@@ -45,7 +46,8 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.True(ConnectionXmlSerializer.TryUpdatePasswords(read, ref doc));
             Assert.Equal("p1", c1.Attributes["DBPASSWORD"].Value);
             Assert.Equal("database=A;user Id=u1;Password=p1", c1.Attributes["DBCONNSTRING"].Value);
-            Assert.Equal("p2", c2.Attributes["DBPASSWORD"].Value);
+            Assert.Equal("p;2", c2.Attributes["DBPASSWORD"].Value);
+            Assert.Equal("p0", doc.DocumentElement.FirstChild.Attributes["DBPASSWORD"].Value);
         }
 
         [Fact]
@@ -58,6 +60,7 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.Contains("c1;\n", passwords);
             Assert.Equal("", c1.Attributes["DBUSER"].Value);
             Assert.Equal("database=A", c1.Attributes["DBCONNSTRING"].Value);
+            Assert.Equal("database=B;schema=S", doc.SelectSingleNode("//DATACONNECTION[@DBCONNNAME='c2']/@DBCONNSTRING").Value);
 
             Assert.True(ConnectionXmlSerializer.TryUpdatePasswords(passwords, ref doc));
             Assert.Equal("", c1.Attributes["DBPASSWORD"].Value);
@@ -74,6 +77,7 @@ namespace IBM.Data.Tools.Config.Tests
             Assert.Equal(data, decrypted);
             Assert.True(DesCipher.ConvertStringToBytes("secret", out encrypted));
             Assert.Equal(8, encrypted.Length);
+            Assert.False(DesCipher.ConvertStringToBytes(null, out encrypted));
         }
     }
 }

@@ -104,13 +104,17 @@ namespace IBM.Data.Tools.Config.Tests
         [Fact]
         public void FallsBackWhenAnOptionIsAbsentOrBad()
         {
-            Env.Options("<DBAccess><Timeout val='soon'/><MaxRowsToRetrieve/></DBAccess>" +
-                "<Debugger><DaemonPort val='70000'/><EnableLogging val='maybe'/><SessionManagerPort val='-1'/></Debugger>");
+            Env.Options("<DBAccess><Timeout val='soon'/><ConnectTimeout val='soon'/><MaxRowsToRetrieve/></DBAccess>" +
+                "<Settings390><DefaultStayResident val=''/></Settings390><Debugger><DaemonPort val='70000'/><EnableLogging val='maybe'/><SessionManagerPort val='-1'/></Debugger>");
             int value;
             ushort port;
             bool flag;
             string text;
             Assert.False(UserSettingsUtil.GetTimeout(out value));
+            UserSettingsUtil.ConnectTimeoutSetting = null;
+            Assert.False(UserSettingsUtil.GetConnectTimeout(out value));
+            Assert.False(UserSettingsUtil.GetConnectTimeout(out value));
+            Assert.False(UserSettingsUtil.GetDefaultStayResident(out flag));
             Assert.False(UserSettingsUtil.GetMaxRows(out value));
             Assert.Equal(100, value);
             Assert.False(UserSettingsUtil.GetMaxRowsToRetrieve(out value));
